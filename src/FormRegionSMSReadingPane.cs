@@ -1,0 +1,7 @@
+namespace PrireFen
+{
+    [System.ComponentModel.ToolboxItem(false)]
+    internal partial class FormRegionSMSReadingPane
+    {
+    }
+}

@@ -1,0 +1,294 @@
+using System;
+using System.IO.IsolatedStorage;
+using System.Threading;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using Office = Microsoft.Office.Core;
+using Microsoft.Office.Tools.Outlook;
+using Microsoft.CSharp.RuntimeBinder;
+using Newtonsoft.Json;
+
+namespace PrireFen
+{
+    [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
+    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
+    public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
+    {
+        #region DLR-Pull
+
+        public void cbTimerDLRPull(object obj)
+        {
+            try
+            {
+                Outlook.MAPIFolder pfSentFolder = this.Application.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail);
+
+                object DLRRequestObj = null;
+
+                try
+                {
+                    DLRRequestObj = pfSentFolder.Items.Find("[SMSHandleDLRRequest] = True");
+                }
+                // Create sample field if not exist
+                catch (Exception)
+                {
+                    try
+                    {
+                        pfSentFolder.UserDefinedProperties.Add("SMSHandleDLRRequest", Outlook.OlUserPropertyType.olYesNo);
+                        DLRRequestObj = pfSentFolder.Items.Find("[SMSHandleDLRRequest] = True");
+                    }
+                    catch (Exception UserPropEx)
+                    {
+                        if (DebugEnabled)
+                        {
+                            DebugWrite("Check DLR - find first item failed : " + UserPropEx.Message);
+                        }
+                        return;
+                    }
+                }
+
+                int NumActiveItems = 0;
+                DateTime currentDate = DateTime.Now;
+
+                while (DLRRequestObj != null)
+                {
+                    if (DLRRequestObj is Outlook.MailItem)
+                    {
+                        Outlook.MailItem DLRRequestMail = DLRRequestObj as Outlook.MailItem;
+
+                        if (readUserPropertyDef(DLRRequestMail, "SMSNextDLRRequest", DateTime.Now) > currentDate)
+                        {
+                            NumActiveItems++;
+                            DLRRequestObj = pfSentFolder.Items.FindNext();
+                            continue;
+                        }
+                        else
+                        {
+                            if (DebugEnabled)
+                            {
+                                DebugWrite("Run DLR-Request for Message #" + DLRRequestMail.EntryID);
+                            }
+                        }
+
+                        bool isAborted = false;
+
+                        /*
+                         * timeout three days after the send date
+                         */
+
+                        if (readUserPropertyDef(DLRRequestMail, "SMSSendDate", DateTime.Now).AddDays(3) <= currentDate)
+                        {
+                            isAborted = true;
+
+                            if (DebugEnabled)
+                            {
+                                DebugWrite("DLR-Timeout reached for Message #" + DLRRequestMail.EntryID + " (" + DLRRequestMail.UserProperties["SMSSendDate"].Value + ")");
+                            }
+                        }
+                        else
+                        {
+                            int nextRetryMinutes;
+                            int requestCount = Convert.ToInt32(Convert.ToInt32(readUserPropertyDef(DLRRequestMail, "SMSDLRRequestCount", 0)));
+
+                            if (requestCount <= 1)
+                            {
+                                nextRetryMinutes = 1;
+                            }
+                            else if (requestCount < 3)
+                            {
+                                nextRetryMinutes = 5;
+                            }
+                            else
+                            {
+                                nextRetryMinutes = requestCount * 15;
+                            }
+
+                            this.setUserProperty(DLRRequestMail, "SMSLastDLRRequest", currentDate, Outlook.OlUserPropertyType.olDateTime);
+
+                            this.setUserProperty(DLRRequestMail, "SMSNextDLRRequest", currentDate.AddMinutes(nextRetryMinutes), Outlook.OlUserPropertyType.olDateTime);
+
+                            this.setUserProperty(DLRRequestMail, "SMSDLRRequestCount", requestCount + 1, Outlook.OlUserPropertyType.olInteger);
+                        }
+
+                        bool isPending = false;
+
+                        for (int i = 0; Convert.ToInt32(readUserPropertyDef(DLRRequestMail, "SMSCount", 0)) > i; i++)
+                        {
+                            String SMSEntry = Convert.ToString(i);
+
+                            String SMScliMsgID = Convert.ToString(readUserPropertyDef(DLRRequestMail, "SMSID" + SMSEntry, ""));
+
+                            if (!String.IsNullOrEmpty(SMScliMsgID))
+                            {
+                                if (readUserPropertyDef(DLRRequestMail, "SMSSendState" + SMSEntry, false))
+                                {
+                                    int SMSProcessState = Convert.ToInt32(readUserPropertyDef(DLRRequestMail, "SMSDLRState" + SMSEntry, (int)0));
+
+                                    switch (SMSProcessState)
+                                    {
+                                        case 2:
+                                        case 4:
+                                        case 5:
+                                        case 6:
+                                            /*
+                                             *  Do nothing : Status reached
+                                             */
+                                            continue;
+
+                                        default:
+                                            break;
+                                    }
+
+                                    if (DebugEnabled)
+                                    {
+                                        DebugWrite("Fetch DLR's for SMS \"" + SMScliMsgID + "\" in Message #" + DLRRequestMail.EntryID);
+                                    }
+
+                                    DLRData newMessageData;
+
+                                    if (fetchDLR(SMScliMsgID, out newMessageData))
+                                    {
+                                        if (newMessageData.Initialized)
+                                        {
+                                            int SMSDLRCnt = readUserPropertyDef(DLRRequestMail, "SMSDLRCount" + SMSEntry, 0);
+
+                                            String SMSDLRCntStr = Convert.ToString(SMSDLRCnt);
+
+                                            this.setUserProperty(DLRRequestMail, "SMSDLRCount" + SMSEntry, SMSDLRCnt + 1, Outlook.OlUserPropertyType.olInteger);
+
+                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "EC" + SMSDLRCntStr, newMessageData.DNEC, Outlook.OlUserPropertyType.olText);
+                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "RC" + SMSDLRCntStr, newMessageData.DNRC, Outlook.OlUserPropertyType.olText);
+                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "ER" + SMSDLRCntStr, newMessageData.ERROR, Outlook.OlUserPropertyType.olText);
+                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "TS" + SMSDLRCntStr, newMessageData.SCTS, Outlook.OlUserPropertyType.olText);
+
+                                            switch (Convert.ToInt32(newMessageData.DNEC))
+                                            {
+                                                case 0:
+                                                    if (DebugEnabled)
+                                                    {
+                                                        DebugWrite("Success-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.SCTS.ToString() + ")");
+                                                    }
+                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 2, Outlook.OlUserPropertyType.olInteger);
+                                                    break;
+
+                                                case 1:
+                                                    if (DebugEnabled)
+                                                    {
+                                                        DebugWrite("Delay-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNRC.ToString() + " - " + newMessageData.SCTS.ToString() + ")");
+                                                    }
+                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 3, Outlook.OlUserPropertyType.olInteger);
+                                                    this.setUserProperty(DLRRequestMail, "SMSDLRStateRCStr" + SMSEntry, getRessourceString("Core_DeliveryReasonCode_" + newMessageData.DNRC, getRessourceString("Core_DeliveryReasonCode_Default", "unknown reason code")), Outlook.OlUserPropertyType.olText);
+                                                    isPending = true;
+                                                    break;
+
+                                                case 2:
+                                                    if (DebugEnabled)
+                                                    {
+                                                        DebugWrite("Fail-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNRC.ToString() + " - " + newMessageData.ERROR.ToString() + " - " + newMessageData.SCTS.ToString() + ")");
+                                                    }
+                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 4, Outlook.OlUserPropertyType.olInteger);
+                                                    this.setUserProperty(DLRRequestMail, "SMSDLRStateRCStr" + SMSEntry, getRessourceString("Core_DeliveryReasonCode_" + newMessageData.DNRC, getRessourceString("Core_DeliveryReasonCode_Default", "unknown reason code")), Outlook.OlUserPropertyType.olText);
+                                                    break;
+
+                                                case 3:
+                                                    if (DebugEnabled)
+                                                    {
+                                                        DebugWrite("Timeout-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNRC.ToString() + " - " + newMessageData.ERROR.ToString() + " - " + newMessageData.SCTS.ToString() + ")");
+                                                    }
+                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 5, Outlook.OlUserPropertyType.olInteger);
+                                                    break;
+
+                                                default:
+                                                    if (DebugEnabled)
+                                                    {
+                                                        DebugWrite("Unknown-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNEC.ToString() + ")");
+                                                    }
+                                                    isPending = true;
+                                                    break;
+                                            }
+
+
+                                            setUserProperty(DLRRequestMail, "SMSDLRDate" + SMSEntry, DateTime.Now, Outlook.OlUserPropertyType.olDateTime);
+                                        }
+                                        else
+                                        {
+                                            if (DebugEnabled)
+                                            {
+                                                DebugWrite("No DLR found for Message \"" + SMScliMsgID + "\" in Message #" + DLRRequestMail.EntryID);
+                                            }
+
+                                            if (isAborted)
+                                            {
+                                                if (DebugEnabled)
+                                                {
+                                                    DebugWrite("DLR-Timeout reached for Message \"" + SMScliMsgID + "\"");
+                                                }
+
+                                                this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 6, Outlook.OlUserPropertyType.olInteger);
+                                                setUserProperty(DLRRequestMail, "SMSDLRDate" + SMSEntry, DateTime.Now, Outlook.OlUserPropertyType.olDateTime);
+                                            }
+                                            else
+                                            {
+                                                isPending = true;
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (DebugEnabled)
+                                        {
+                                            DebugWrite("Fetch DLR failed  for SMS \"" + SMScliMsgID + "\" in Message #" + DLRRequestMail.EntryID);
+                                        }
+                                        isPending = true;
+                                    }
+                                }
+                            }
+                        }
+
+                        // disable dlr requests
+                        if (!isPending)
+                        {
+                            this.setUserProperty(DLRRequestMail, "SMSHandleDLRRequest", false, Outlook.OlUserPropertyType.olYesNo);
+
+                            if (DebugEnabled)
+                            {
+                                DebugWrite("Disable DLR-RequestHandler for Message #" + DLRRequestMail.EntryID);
+                            }
+                        }
+
+                        if (!DLRRequestMail.Saved)
+                        {
+                            DLRRequestMail.Save();
+                        }
+
+                        if (readUserPropertyDef(DLRRequestMail, "SMSHandleDLRRequest", false))
+                        {
+                            NumActiveItems++;
+                        }
+                    }
+
+                    DLRRequestObj = pfSentFolder.Items.FindNext();
+                }
+
+                if (NumActiveItems == 0)
+                {
+                    if (DebugEnabled)
+                    {
+                        DebugWrite("Disable DLR-Pull-Thread (no aktiv item) - Delay : Infinite Intervall : Infinite");
+                    }
+
+                    TimerDLRPull.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
+                }
+            }
+            catch (Exception unhandledEx)
+            {
+                DebugWrite("Disable DLR-Pull-Thread"
+                    + " (Unhandled Exception occurred) - Delay : Infinite"
+                    + " Intervall : Infinite" + Environment.NewLine
+                    + unhandledEx.Message + Environment.NewLine
+                    + unhandledEx.Source + Environment.NewLine
+                    + unhandledEx.StackTrace);
+            }
+        }
+
+        #endregion
+    }
+}
