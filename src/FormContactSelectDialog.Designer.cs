@@ -341,7 +341,7 @@ namespace PrireFen
         
         void FormContactSelectDialog_Resize(object sender, EventArgs e)
         {
-            refreshGUI();
+            if (fMSISDNEditBox != null) refreshGUI(); // Resize kann schon in InitializeComponent kommen (Skalierung) : dann gibt es den Empfänger-Editor noch nicht
         }
         
         protected override void Dispose(bool disposing)

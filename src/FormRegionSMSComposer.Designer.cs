@@ -69,7 +69,7 @@ namespace PrireFen
 
         private void FormRegionSMSComposer_Resize(object sender, EventArgs e)
         {
-            refreshHeaderGUI();
+            if (fMSISDNEditBox != null) refreshHeaderGUI(); // Resize kann vor Load kommen (Skalierung in InitializeComponent, Andocken im Host) : dann gibt es den Empfänger-Editor noch nicht
         }
 
         public void cbTimerRefreshAccountInfo(Object obj)
@@ -266,12 +266,12 @@ namespace PrireFen
             fMessageError = "";
             if (mySMSData.InvalideCharCount > 0)
             {
-                fMessageError += PrireFen.Format(getRessourceString("InvalidCharsFound"), mySMSData.InvalideChars);
+                fMessageError += PrireFen.Format(getRessourceString("MsgInvalidCharsFound"), mySMSData.InvalideChars);
             }
 
             if (mySMSData.SMSPartCount > fMaxConcatMessageCount)
             {
-                fMessageError += PrireFen.Format(getRessourceString("MaxPartCountExceeded"), fMaxConcatMessageCount.ToString()) ;
+                fMessageError += PrireFen.Format(getRessourceString("MsgMaxPartCountExceeded"), fMaxConcatMessageCount.ToString()) ;
             }
 
             refreshErrorMarker();
@@ -372,7 +372,7 @@ namespace PrireFen
 
         private void btnRefreshLicence_Click(object sender, EventArgs e)
         {
-            Globals.PrireFen.refreshTelmeVo(0, this);
+            Globals.PrireFen.refreshMPLicence(0, this);
         }
 
         private void tbMessage_TextChanged(object sender, EventArgs e)
@@ -619,9 +619,9 @@ namespace PrireFen
                     }
                     else
                     {
+                        MyReceiver.MSISDN = MyResolvedMSISDN; // vor dem Vergleich bereinigen : sonst wird dieselbe, anders geschriebene Nummer mehrfach gesendet
                         if (!TargetItemList.Contains(MyReceiver))
                         {
-                            MyReceiver.MSISDN = MyResolvedMSISDN;
                             TargetItemList.Add(MyReceiver);
                         }
                         else if (!MultiEntryList.Contains(MyRecipientEntry)) MultiEntryList.Add(MyRecipientEntry);

@@ -845,7 +845,7 @@ namespace PrireFen
 
             laUserRestrictions.Text = getRessourceString("UserRestrictionHeader");
             cbEnabledComposerSourceEditor.Text = getRessourceString("UserRestrictionEnabledComposerSourceEditor");
-            fToolTip.SetToolTip(cbEnabledComposerSourceEditor, getRessourceString("EnabledComposerSourceEditorHint"));
+            fToolTip.SetToolTip(cbEnabledComposerSourceEditor, getRessourceString("UserRestrictionEnabledComposerSourceEditorHint"));
             cbEnableMaxMessageCountEditor.Text = getRessourceString("UserRestrictionEnableMaxMessageCountEditor");
             fToolTip.SetToolTip(cbEnableMaxMessageCountEditor, getRessourceString("UserRestrictionEnableMaxMessageCountEditorHint"));
 

@@ -101,11 +101,11 @@ namespace PrireFen
                                 nextRetryMinutes = requestCount * 15;
                             }
 
-                            this.setUserProperty(DLRRequestMail, "SMSLastDLRRequest", currentDate, Outlook.OlUserPropertyType.olDateTime);
+                            setUserProperty(DLRRequestMail, "SMSLastDLRRequest", currentDate, Outlook.OlUserPropertyType.olDateTime);
 
-                            this.setUserProperty(DLRRequestMail, "SMSNextDLRRequest", currentDate.AddMinutes(nextRetryMinutes), Outlook.OlUserPropertyType.olDateTime);
+                            setUserProperty(DLRRequestMail, "SMSNextDLRRequest", currentDate.AddMinutes(nextRetryMinutes), Outlook.OlUserPropertyType.olDateTime);
 
-                            this.setUserProperty(DLRRequestMail, "SMSDLRRequestCount", requestCount + 1, Outlook.OlUserPropertyType.olInteger);
+                            setUserProperty(DLRRequestMail, "SMSDLRRequestCount", requestCount + 1, Outlook.OlUserPropertyType.olInteger);
                         }
 
                         bool isPending = false;
@@ -152,12 +152,12 @@ namespace PrireFen
 
                                             String SMSDLRCntStr = Convert.ToString(SMSDLRCnt);
 
-                                            this.setUserProperty(DLRRequestMail, "SMSDLRCount" + SMSEntry, SMSDLRCnt + 1, Outlook.OlUserPropertyType.olInteger);
+                                            setUserProperty(DLRRequestMail, "SMSDLRCount" + SMSEntry, SMSDLRCnt + 1, Outlook.OlUserPropertyType.olInteger);
 
-                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "EC" + SMSDLRCntStr, newMessageData.DNEC, Outlook.OlUserPropertyType.olText);
-                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "RC" + SMSDLRCntStr, newMessageData.DNRC, Outlook.OlUserPropertyType.olText);
-                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "ER" + SMSDLRCntStr, newMessageData.ERROR, Outlook.OlUserPropertyType.olText);
-                                            this.setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "TS" + SMSDLRCntStr, newMessageData.SCTS, Outlook.OlUserPropertyType.olText);
+                                            setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "EC" + SMSDLRCntStr, newMessageData.DNEC, Outlook.OlUserPropertyType.olText);
+                                            setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "RC" + SMSDLRCntStr, newMessageData.DNRC, Outlook.OlUserPropertyType.olText);
+                                            setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "ER" + SMSDLRCntStr, newMessageData.ERROR, Outlook.OlUserPropertyType.olText);
+                                            setUserProperty(DLRRequestMail, "SMSDLRData" + SMSEntry + "TS" + SMSDLRCntStr, newMessageData.SCTS, Outlook.OlUserPropertyType.olText);
 
                                             switch (Convert.ToInt32(newMessageData.DNEC))
                                             {
@@ -166,7 +166,7 @@ namespace PrireFen
                                                     {
                                                         DebugWrite("Success-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.SCTS.ToString() + ")");
                                                     }
-                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 2, Outlook.OlUserPropertyType.olInteger);
+                                                    setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 2, Outlook.OlUserPropertyType.olInteger);
                                                     break;
 
                                                 case 1:
@@ -174,8 +174,8 @@ namespace PrireFen
                                                     {
                                                         DebugWrite("Delay-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNRC.ToString() + " - " + newMessageData.SCTS.ToString() + ")");
                                                     }
-                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 3, Outlook.OlUserPropertyType.olInteger);
-                                                    this.setUserProperty(DLRRequestMail, "SMSDLRStateRCStr" + SMSEntry, getRessourceString("Core_DeliveryReasonCode_" + newMessageData.DNRC, getRessourceString("Core_DeliveryReasonCode_Default", "unknown reason code")), Outlook.OlUserPropertyType.olText);
+                                                    setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 3, Outlook.OlUserPropertyType.olInteger);
+                                                    setUserProperty(DLRRequestMail, "SMSDLRStateRCStr" + SMSEntry, getRessourceString("DeliveryReasonCode_" + newMessageData.DNRC, getRessourceString("DeliveryReasonCode_Default", "unknown reason code")), Outlook.OlUserPropertyType.olText);
                                                     isPending = true;
                                                     break;
 
@@ -184,8 +184,8 @@ namespace PrireFen
                                                     {
                                                         DebugWrite("Fail-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNRC.ToString() + " - " + newMessageData.ERROR.ToString() + " - " + newMessageData.SCTS.ToString() + ")");
                                                     }
-                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 4, Outlook.OlUserPropertyType.olInteger);
-                                                    this.setUserProperty(DLRRequestMail, "SMSDLRStateRCStr" + SMSEntry, getRessourceString("Core_DeliveryReasonCode_" + newMessageData.DNRC, getRessourceString("Core_DeliveryReasonCode_Default", "unknown reason code")), Outlook.OlUserPropertyType.olText);
+                                                    setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 4, Outlook.OlUserPropertyType.olInteger);
+                                                    setUserProperty(DLRRequestMail, "SMSDLRStateRCStr" + SMSEntry, getRessourceString("DeliveryReasonCode_" + newMessageData.DNRC, getRessourceString("DeliveryReasonCode_Default", "unknown reason code")), Outlook.OlUserPropertyType.olText);
                                                     break;
 
                                                 case 3:
@@ -193,7 +193,7 @@ namespace PrireFen
                                                     {
                                                         DebugWrite("Timeout-DLR found for Message \"" + SMScliMsgID + "\" (" + newMessageData.DNRC.ToString() + " - " + newMessageData.ERROR.ToString() + " - " + newMessageData.SCTS.ToString() + ")");
                                                     }
-                                                    this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 5, Outlook.OlUserPropertyType.olInteger);
+                                                    setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 5, Outlook.OlUserPropertyType.olInteger);
                                                     break;
 
                                                 default:
@@ -222,7 +222,7 @@ namespace PrireFen
                                                     DebugWrite("DLR-Timeout reached for Message \"" + SMScliMsgID + "\"");
                                                 }
 
-                                                this.setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 6, Outlook.OlUserPropertyType.olInteger);
+                                                setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 6, Outlook.OlUserPropertyType.olInteger);
                                                 setUserProperty(DLRRequestMail, "SMSDLRDate" + SMSEntry, DateTime.Now, Outlook.OlUserPropertyType.olDateTime);
                                             }
                                             else
@@ -246,7 +246,7 @@ namespace PrireFen
                         // disable dlr requests
                         if (!isPending)
                         {
-                            this.setUserProperty(DLRRequestMail, "SMSHandleDLRRequest", false, Outlook.OlUserPropertyType.olYesNo);
+                            setUserProperty(DLRRequestMail, "SMSHandleDLRRequest", false, Outlook.OlUserPropertyType.olYesNo);
 
                             if (DebugEnabled)
                             {

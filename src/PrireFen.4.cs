@@ -43,7 +43,7 @@ namespace PrireFen
                             Outlook.MailItem mi = (Outlook.MailItem)Application.CreateItem(Outlook.OlItemType.olMailItem);
 
                             // erzeuge sms-eigenschaften
-                            mi.Subject = Globals.PrireFen.Format(Globals.PrireFen.getRessourceString("InSMS_Subject"), theItem.Source);
+                            mi.Subject = Format(Globals.PrireFen.getRessourceString("InSMS_Subject"), theItem.Source);
                             mi.To = theItem.Destination;
                             mi.Body = theItem.Text;
                             string RecipientEmail;

@@ -12,7 +12,6 @@ using System.Security;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using Word = Microsoft.Office.Interop.Word;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Microsoft.CSharp;
 using Newtonsoft.Json;

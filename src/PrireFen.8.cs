@@ -3,10 +3,8 @@ using System.Data;
 using System.Linq;
 using System.Net.Sockets;
 using System.Windows.Forms;
-using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Office.Interop.Outlook;
 using Outlook = Microsoft.Office.Interop.Outlook;
-using Microsoft.Office.Tools.Word;
 using System.Runtime.InteropServices;
 using System.Management;
 using Newtonsoft.Json;
@@ -40,12 +38,12 @@ namespace PrireFen
             catch
             {
                 fLicenceData.InstallDate = (string)Microsoft.Win32.Registry.GetValue(                                 // get from Addin
-                    "HKEY_CURRENT_USER\\Software\\Northwind Texting\\Office\\Outlook\\PrireFen",
+                    "HKEY_CURRENT_USER\\" + fApplicationUserRegistryPath,
                     "InstallDate", null);
                 if (String.IsNullOrEmpty(fLicenceData.InstallDate))
                 {                                                                                                    // if fail then set Addin
                     Microsoft.Win32.Registry.SetValue(
-                        "HKEY_CURRENT_USER\\Software\\Northwind Texting\\Office\\Outlook\\PrireFen",
+                        "HKEY_CURRENT_USER\\" + fApplicationUserRegistryPath,
                         "InstallDate", DateTime.Now.ToString("yyyyMMdd"));
                 }
             }
@@ -65,7 +63,7 @@ namespace PrireFen
             fLicenceData.ValidationDate = "";
             fLicenceData.isInvalidated = false;
 
-            string _licenceData = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\Software\\Northwind Texting\\Office\\Outlook\\PrireFen",
+            string _licenceData = (string)Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\" + fApplicationUserRegistryPath,
                     "LicenceData", "");
 
             try

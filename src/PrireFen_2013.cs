@@ -93,7 +93,7 @@ namespace PrireFen
                 }, false, false, "POST");
                 if (vResponse.isError)
                 {
-                    setLastError(Format((string) this.getRessourceString("ErrorSendSMS_CallFailed"), (object) vResponse.ErrorMessage));
+                    setLastError(Format((string) this.getRessourceString("ErrorSendSMS_CallFailed"), vResponse.ErrorMessage));
                 }
                 else if (vResponse.ResponseStr.IndexOf(this.apiSMSOK) == 0)
                 {
@@ -109,11 +109,11 @@ namespace PrireFen
                     string vErrMessage = vResponse.ResponseStr.Substring(vResponse.ResponseStr.IndexOf("(") + 1, vResponse.ResponseStr.Length - vResponse.ResponseStr.IndexOf("(") - 2);
                     string vErr = getRessourceString("ErrorAPICall_ID"+ vErrType, "");
                     if (string.IsNullOrWhiteSpace(vErr))
-                        vErr = this.Format(this.getRessourceString("ErrorAPICall_ErrorResponse"), (object)vErrType, (object)vErrMessage);
+                        vErr = Format(this.getRessourceString("ErrorAPICall_ErrorResponse"), vErrType, vErrMessage);
                     setLastError(vErr);
                 }
                 else
-                    this.setLastError(this.Format(this.getRessourceString("ErrorSendSMS_InvalidResponse"), (object)vResponse.ResponseStr));
+                    this.setLastError(Format(this.getRessourceString("ErrorSendSMS_InvalidResponse"), vResponse.ResponseStr));
             }
             catch (System.Exception ex)
             {
@@ -146,7 +146,7 @@ namespace PrireFen
                 }, false, false, "POST");
                 if (vResponse.isError)
                 {
-                    setLastError(Format((string) this.getRessourceString("ErrorRequestDLR_CallFailed"), (object) vResponse.ErrorMessage));
+                    setLastError(Format((string) this.getRessourceString("ErrorRequestDLR_CallFailed"), vResponse.ErrorMessage));
                 }
                 else
                 {

@@ -313,7 +313,7 @@ namespace PrireFen
         {
             switch (control.Id)
             {
-                case "BuOpenSMSComposer": return new System.Drawing.Bitmap(PrireFen.Properties.Resources.SMSIcon_48);
+                case "BuOpenSMSComposer": return new System.Drawing.Bitmap(global::PrireFen.Properties.Resources.SMSIcon_48);
                 default: return null;
             }
         }

@@ -119,6 +119,27 @@ namespace PrireFen
         }
     }
 
+    // ResponseData, wenn die Antwort nicht als JSON gelesen werden konnte (execAPICall):
+    // Form der Fehlerantwort des Gateways {"Error": <n>, "ErrorText": "<text>"}, ohne Fehler des Servers
+    class APIErrrorResponse
+    {
+        public int Error;
+        public string ErrorText;
+
+        public APIErrrorResponse()
+        {
+            this.Error = 0;
+            this.ErrorText = "";
+        }
+
+        public override string ToString()
+        {
+            return "[Error : " + Convert.ToString(this.Error)
+                + ", ErrorText : " + Convert.ToString(this.ErrorText)
+                + "]";
+        }
+    }
+
     public struct DLRData
     {
         public string SMSID;

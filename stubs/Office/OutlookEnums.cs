@@ -1,0 +1,89 @@
+// Stand-in for Microsoft.Office.Interop.Outlook (Outlook's object model): the Ol* enumerations the add-in names,
+// with Outlook's values.
+namespace Microsoft.Office.Interop.Outlook
+{
+    public enum OlDefaultFolders
+    {
+        olFolderDeletedItems = 3,
+        olFolderOutbox = 4,
+        olFolderSentMail = 5,
+        olFolderInbox = 6,
+        olFolderContacts = 10,
+        olFolderDrafts = 16
+    }
+
+    public enum OlItemType
+    {
+        olMailItem = 0,
+        olContactItem = 2,
+        olDistributionListItem = 7
+    }
+
+    public enum OlImportance
+    {
+        olImportanceLow = 0,
+        olImportanceNormal = 1,
+        olImportanceHigh = 2
+    }
+
+    public enum OlUserPropertyType
+    {
+        olText = 1,
+        olNumber = 3,
+        olDateTime = 5,
+        olYesNo = 6,
+        olInteger = 20
+    }
+
+    public enum OlInspectorClose
+    {
+        olSave = 0,
+        olDiscard = 1,
+        olPromptForSave = 2
+    }
+
+    public enum OlMailRecipientType
+    {
+        olOriginator = 0,
+        olTo = 1,
+        olCC = 2,
+        olBCC = 3
+    }
+
+    public enum OlAddressEntryUserType
+    {
+        olExchangeUserAddressEntry = 0,
+        olExchangeDistributionListAddressEntry = 1,
+        olExchangePublicFolderAddressEntry = 2,
+        olExchangeAgentAddressEntry = 3,
+        olExchangeOrganizationAddressEntry = 4,
+        olExchangeRemoteUserAddressEntry = 5,
+        olOutlookContactAddressEntry = 10,
+        olOutlookDistributionListAddressEntry = 11,
+        olLdapAddressEntry = 20,
+        olSmtpAddressEntry = 30,
+        olOtherAddressEntry = 40
+    }
+
+    public enum OlAddressListType
+    {
+        olExchangeGlobalAddressList = 0,
+        olExchangeContainer = 1,
+        olOutlookAddressList = 2,
+        olOutlookLdapAddressList = 3,
+        olCustomAddressList = 4
+    }
+
+    public enum OlFormRegionMode
+    {
+        olFormRegionRead = 0,
+        olFormRegionCompose = 1,
+        olFormRegionPreview = 2
+    }
+
+    public enum OlFormRegionSize
+    {
+        olFormRegionTypeSeparate = 0,
+        olFormRegionTypeAdjoining = 1
+    }
+}
