@@ -184,7 +184,6 @@ namespace PrireFen
             Globals.PrireFen.setMAPIProperty(myOutlookItem, "PR_MESSAGE_FLAGS", "0x0E070003", 0x1, "send sms");
             Globals.PrireFen.setMAPIProperty(myOutlookItem, "PR_CLIENT_SUBMIT_TIME", "0x00390040", DateTime.Now.ToUniversalTime(), "send sms");
 
-            myOutlookItem.Subject = PrireFen.Format(getRessourceString("SubjectTemplate"), String.Join("; ", fSendData_EntryList.ToArray()));
             myOutlookItem.Body = fSendData_MessageStr;
             myOutlookItem.Save();
             if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> save message : save mail item");

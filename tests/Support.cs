@@ -150,6 +150,8 @@ namespace PrireFen.Tests
                 Registry.SetValue(Key, lName, 3600000);
             if (aPreset != null) aPreset();
             OfficeStub.Store.Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "OutlookStore.json"));
+            OfficeStub.Host.ShowInspector = aInspector => Ui.Post(() => Windows.Open(aInspector));
+            OfficeStub.Host.CloseInspector = aInspector => Ui.Post(() => Windows.Close(aInspector));
             Dialogs.Clear();
             fAddIn = Ui.Invoke(() => new PrireFen(new Microsoft.Office.Tools.Outlook.Factory(), null));
             Ui.Invoke(() => fAddIn.HostStartup());
@@ -164,6 +166,7 @@ namespace PrireFen.Tests
 
         public static void Stop()
         {
+            Ui.Invoke(() => Windows.CloseAll());
             if (fAddIn != null) Ui.Invoke(() => fAddIn.HostShutdown());
             fAddIn = null;
         }
@@ -176,6 +179,65 @@ namespace PrireFen.Tests
         public static T Private<T>(object aObject, string aField)
         {
             return (T)aObject.GetType().GetField(aField, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(aObject);
+        }
+    }
+
+    // the host's part for an inspector: the add-in's region for the item in a window, shown and closed as Outlook does
+    internal static class Windows
+    {
+        public static readonly Dictionary<Outlook.Inspector, Form> Shown = new Dictionary<Outlook.Inspector, Form>();
+
+        public static void Open(Outlook.Inspector aInspector)
+        {
+            Outlook.MailItem lItem = (Outlook.MailItem)aInspector.CurrentItem;
+            Form lForm = new Form { Width = 800, Height = 600 };
+            Microsoft.Office.Tools.Outlook.FormRegionBase lRegion = Region(lItem, lItem.Sent ? Outlook.OlFormRegionMode.olFormRegionRead : Outlook.OlFormRegionMode.olFormRegionCompose, aInspector);
+            lRegion.Dock = DockStyle.Fill;
+            lForm.Controls.Add(lRegion);
+            lForm.FormClosed += (s, e) => { Shown.Remove(aInspector); lRegion.HostClose(); };
+            Shown[aInspector] = lForm;
+            lForm.Show();
+            lRegion.HostShow();
+        }
+
+        public static void Close(Outlook.Inspector aInspector)
+        {
+            Form lForm;
+            if (Shown.TryGetValue(aInspector, out lForm)) lForm.Close();
+        }
+
+        // the add-in's factory whose manifest shows the item in this mode
+        public static Microsoft.Office.Tools.Outlook.FormRegionBase Region(object aItem, Outlook.OlFormRegionMode aMode, Outlook.Inspector aInspector)
+        {
+            foreach (Microsoft.Office.Tools.Outlook.IFormRegionFactory lFactory in Globals.PrireFen.HostFormRegionFactories)
+            {
+                Microsoft.Office.Tools.Outlook.FormRegionManifest lManifest = lFactory.Manifest;
+                bool lFits = aMode == Outlook.OlFormRegionMode.olFormRegionCompose ? lManifest.ShowInspectorCompose
+                    : aMode == Outlook.OlFormRegionMode.olFormRegionRead ? lManifest.ShowInspectorRead : lManifest.ShowReadingPane;
+                if (lFits && lFactory.IsDisplayedForItem(aItem, aMode, Outlook.OlFormRegionSize.olFormRegionTypeSeparate))
+                {
+                    Microsoft.Office.Tools.Outlook.FormRegionBase lRegion = (Microsoft.Office.Tools.Outlook.FormRegionBase)lFactory.CreateFormRegion(new Outlook.FormRegion(aInspector, aItem));
+                    lRegion.CreateControl();
+                    return lRegion;
+                }
+            }
+            return null;
+        }
+
+        // a new SMS as the ribbon's New SMS makes it, displayed; the composer once it shows
+        internal static FormRegionSMSComposer NewComposer()
+        {
+            Outlook.MailItem lItem = (Outlook.MailItem)new Outlook.Application().CreateItem(Outlook.OlItemType.olMailItem);
+            lItem.MessageClass = "IPM.SMS";
+            Ui.Invoke(() => lItem.Display(false));
+            FormRegionSMSComposer lComposer = null;
+            Ui.WaitFor(() => (lComposer = Globals.FormRegions[new Outlook.Application().ActiveInspector()].frmSMSComposer) != null);
+            return lComposer;
+        }
+
+        public static void CloseAll()
+        {
+            foreach (Form lForm in Shown.Values.ToList()) lForm.Close();
         }
     }
 }
