@@ -351,6 +351,8 @@ namespace PrireFen
             //
             // cbUILanguage
             //
+            // a list to pick from: typed text selects no culture, and saving would store an empty Locale
+            this.cbUILanguage.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cbUILanguage.FormattingEnabled = true;
             this.cbUILanguage.Location = new System.Drawing.Point(119, 321);
             this.cbUILanguage.Name = "cbUILanguage";

@@ -31,11 +31,12 @@ namespace PrireFen
         private APIResponse execAPICall(string aURI, string aAuthStr, object aParameter,
                 bool SendAsJSON = true, bool RespAsJSON = true, string Method = "POST" /*POST, GET, PUT, DELETE*/)
         {
+            // String.Replace("") throws: without a stored password the parameters are logged as they are
             if (DebugEnabled)
                 DebugWrite("perform API call with" +
                     Environment.NewLine + "\tURI : " + aURI +
                     Environment.NewLine + "\tAuthStr : " + (String.IsNullOrEmpty(aAuthStr) ? aAuthStr : "######") +
-                    Environment.NewLine + "\tParameter : " + Convert.ToString(aParameter).Replace(UserPass, "######") +
+                    Environment.NewLine + "\tParameter : " + (String.IsNullOrEmpty(UserPass) ? Convert.ToString(aParameter) : Convert.ToString(aParameter).Replace(UserPass, "######")) +
                     Environment.NewLine + "\tSendAsJSON : " + Convert.ToString(SendAsJSON) +
                     Environment.NewLine + "\tRespAsJSON : " + Convert.ToString(RespAsJSON) +
                     Environment.NewLine + "\tMethod : " + Convert.ToString(Method));

@@ -820,7 +820,8 @@ namespace PrireFen
                 else
                 {
                     // decide on numbers between 0-9 that shold be interpreted as shortcode
-                    if (Regex.IsMatch(CleanMSISDN, @"^[1-9][0-9]{3,7}"))
+                    // (4 to 8 digits only: without the end anchor every longer number counted as a short code)
+                    if (Regex.IsMatch(CleanMSISDN, @"^[1-9][0-9]{3,7}$"))
                     {
                         if (fSetting_AllowShortCodeAsMSISDN) return true;
                         else

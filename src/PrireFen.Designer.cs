@@ -47,10 +47,14 @@ namespace PrireFen
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         protected override void OnShutdown()
         {
-            // the start-up init must not run any more once the add-in is shut down
+            // neither the start-up init nor a licence request may run any more once the add-in is shut down
             if (this.fTimerStartupInit != null)
             {
                 this.fTimerStartupInit.Dispose();
+            }
+            if (this.fTimerLicenceRequest != null)
+            {
+                this.fTimerLicenceRequest.Dispose();
             }
             base.OnShutdown();
         }

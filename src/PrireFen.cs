@@ -282,7 +282,7 @@ namespace PrireFen
             fSetting_AccInfoSenderEnabled = Convert.ToBoolean(Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "SenderEnabled", true));
             fSetting_AccInfoReceiverEnabled = Convert.ToBoolean(Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "ReveicerEnabled", true));
             fSetting_AccInfoPrepaidEnabled = Convert.ToBoolean(Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "PrepaidEnabled", false));
-            fSetting_AccInfoPrepaidBalance = Convert.ToDouble(Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "PrepaidBalance", (double)0));
+            fSetting_AccInfoPrepaidBalance = Convert.ToDouble(Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "PrepaidBalance", (double)0), System.Globalization.CultureInfo.InvariantCulture);
             fSetting_AccInfoFixedSenderEnabled = Convert.ToBoolean(Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "FixedSenderEnabled", false));
             fSetting_AccInfoFixedSenderValue = (string)Registry.GetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "FixedSenderValue", ""); 
 
@@ -373,9 +373,12 @@ namespace PrireFen
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "SenderEnabled", fSetting_AccInfoSenderEnabled, RegistryValueKind.DWord);
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "ReveicerEnabled", fSetting_AccInfoReceiverEnabled, RegistryValueKind.DWord);
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "PrepaidEnabled", fSetting_AccInfoPrepaidEnabled, RegistryValueKind.DWord);
-            Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "PrepaidBalance", fSetting_AccInfoPrepaidBalance, RegistryValueKind.QWord);
+            // als Text (invariant) : ein QWord nimmt nur ganze Zahlen auf, das Guthaben verlöre seine Nachkommastellen
+            Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "PrepaidBalance", Convert.ToString(fSetting_AccInfoPrepaidBalance, System.Globalization.CultureInfo.InvariantCulture));
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "FixedSenderEnabled", fSetting_AccInfoFixedSenderEnabled, RegistryValueKind.DWord);
             Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "FixedSenderValue", fSetting_AccInfoFixedSenderValue);
+            // loadSettings liest die Landesvorwahl des Kontos zurück
+            Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "AccountCountryPrefix", fSetting_AccountCountryPrefix);
             if (saveExt)
             {
                 Registry.SetValue("HKEY_CURRENT_USER\\Software\\NorreRen\\Office\\Outlook\\PrireFen", "DefaultCountryPrefix", fSetting_DefaultCountryPrefix);

@@ -155,6 +155,7 @@ namespace PrireFen.Tests
             Dialogs.Clear();
             fAddIn = Ui.Invoke(() => new PrireFen(new Microsoft.Office.Tools.Outlook.Factory(), null));
             Ui.Invoke(() => fAddIn.HostStartup());
+            Ui.Invoke(() => fAddIn.HostRibbon);   // Outlook asks for the ribbons as it loads the add-in
             if (!Ui.WaitFor(() => fAddIn.Initialized)) throw new TimeoutException("add-in not initialized");
             if (aWithAccount)
             {
