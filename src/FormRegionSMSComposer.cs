@@ -159,7 +159,6 @@ namespace PrireFen
         private Outlook.MailItem toolSaveSentMessage(List<SMSTragetItem> aTargetItemList, List<String> aMessageIDList, List<Boolean> aSendStateList, List<String> aSendErrorList)
         {
             Outlook.MailItem myOutlookItem = this.OutlookItem as Outlook.MailItem;
-            Boolean myAnySent = false;
 
             PrireFen.setUserProperty(myOutlookItem, "SMSCount", aTargetItemList.Count, OlUserPropertyType.olInteger);
             for (int i = 0; i < aTargetItemList.Count; i++)
@@ -172,12 +171,11 @@ namespace PrireFen
                 PrireFen.setUserProperty(myOutlookItem, "SMSDisplayName" + iCount, aTargetItemList[i].DisplayName, OlUserPropertyType.olText);
                 PrireFen.setUserProperty(myOutlookItem, "SMSSendError" + iCount, aSendErrorList[i], OlUserPropertyType.olText);
                 PrireFen.setUserProperty(myOutlookItem, "SMSDLRState" + iCount, (int)myState, OlUserPropertyType.olInteger);
-                myAnySent = myAnySent || aSendStateList[i];
             }
             PrireFen.setUserProperty(myOutlookItem, "SMSSendDate", fSendData_DeliverOn, OlUserPropertyType.olDateTime);
             PrireFen.setUserProperty(myOutlookItem, "Recipients", String.Join("; ", fSendData_EntryList.ToArray()), OlUserPropertyType.olText);
             // Auslieferungsberichte abfragen, solange eine SMS gesendet wurde (cbTimerDLRPull schaltet ab, wenn nichts mehr offen ist)
-            PrireFen.setUserProperty(myOutlookItem, "SMSHandleDLRRequest", myAnySent, OlUserPropertyType.olYesNo);
+            PrireFen.setUserProperty(myOutlookItem, "SMSHandleDLRRequest", aSendStateList.Contains(true), OlUserPropertyType.olYesNo);
             PrireFen.setUserProperty(myOutlookItem, "SMSNextDLRRequest", fSendData_DeliverOn, OlUserPropertyType.olDateTime);
 
             // als gesendet markieren : gelesen, ohne "nicht gesendet"
