@@ -240,13 +240,7 @@ namespace PrireFen
         private bool isGroupEntry(string aEntry)
         {
             string lEntry = trimEntry(aEntry);
-            if (lEntry.Length > 0 && lEntry[0] == GroupMark) return true;
-            if (lEntry.Length > 0 && lEntry[0] == ContactMark) return false;
-
-            string lDisplayName;
-            object lResultItem;
-            return Globals.PrireFen.resolveNameStr(cleanEntry(lEntry), out lDisplayName, out lResultItem)
-                && ((lResultItem is Outlook.DistListItem) || (lResultItem is Outlook.ExchangeDistributionList));
+            return lEntry.Length > 0 && lEntry[0] == GroupMark;
         }
 
         // löst einen Eintrag über resolveNameStr auf und liefert den Anzeigenamen mit Markierung (Gruppe/Kontakt)

@@ -36,6 +36,15 @@ namespace PrireFen.Tests
             Assert.Equal("\uFEFFLena Hoffmann(+49 160 1112223); \uFEFFAnna Berger(+49 171 2345678); \uFEFFJonas Keller(0172 3456789); Niemand; 0151 23456789",
                 Ui.Invoke(() => lEditor.Text));
             Assert.Contains(Globals.PrireFen.getRessourceString("DisbandGroupBoxMsg"), Dialogs.All());
+
+            // keys typed one by one that spell a group's name are taken as typed, with no question
+            Ui.Invoke(() => lEditor.Text = "");
+            int lSeen = Dialogs.Seen.Count;
+            MethodInfo lWndProc = typeof(RichTextBox).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (char lKey in "Team")
+                Ui.Invoke(() => lWndProc.Invoke(lEditor, new object[] { Message.Create(lEditor.Handle, 0x0102 /* WM_CHAR */, (IntPtr)lKey, IntPtr.Zero) }));
+            Assert.Equal("Team", Ui.Invoke(() => lEditor.Text));
+            Assert.Equal(lSeen, Dialogs.Seen.Count);
         }
     }
 }
