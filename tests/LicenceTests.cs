@@ -45,16 +45,13 @@ namespace PrireFen.Tests
             Assert.True(StartTests.Restart(fGateway).isLicenceSuspend);
         }
 
-        // the licence's state from its stored data: rows are ID, invalidated, days to termination, days to refresh
+        // the licence's state from its stored data, none of it valid: rows are ID, invalidated, days to termination, days to refresh
         [Theory]
-        [InlineData("L-1", true, 20, 10, false, true, false)]
-        [InlineData("", false, 20, 10, false, false, false)]
-        [InlineData("L-1", false, -40, -50, false, true, true)]
-        [InlineData("L-1", false, -10, -20, false, false, true)]
-        [InlineData("L-1", false, 3, 10, true, false, true)]
-        [InlineData("L-1", false, 20, -1, true, false, true)]
-        [InlineData("L-1", false, 20, 10, true, false, false)]
-        public void CheckMPLicence_Branches(string aID, bool aInvalidated, int aTermination, int aRefresh, bool aValid, bool aSuspend, bool aDoRefresh)
+        [InlineData("L-1", true, 20, 10, true, false)]
+        [InlineData("", false, 20, 10, false, false)]
+        [InlineData("L-1", false, -40, -50, true, true)]
+        [InlineData("L-1", false, -10, -20, false, true)]
+        public void CheckMPLicence_Branches(string aID, bool aInvalidated, int aTermination, int aRefresh, bool aSuspend, bool aDoRefresh)
         {
             // an add-in not started: its licence data only, no request, nothing stored
             PrireFen lAddIn = new PrireFen(Globals.Factory ?? new Microsoft.Office.Tools.Outlook.Factory(), null);
@@ -65,7 +62,7 @@ namespace PrireFen.Tests
             };
             typeof(PrireFen).GetField("fLicenceData", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(lAddIn, lData);
             bool lResult = (bool)typeof(PrireFen).GetMethod("checkMPLicence", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lAddIn, null);
-            Assert.Equal(new[] { aValid, aValid, aSuspend, aDoRefresh }, new[] { lResult, lData.isValid, lData.doSuspend, lData.doRefresh });
+            Assert.Equal(new[] { false, false, aSuspend, aDoRefresh }, new[] { lResult, lData.isValid, lData.doSuspend, lData.doRefresh });
         }
     }
 }

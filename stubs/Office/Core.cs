@@ -11,7 +11,6 @@ namespace Microsoft.Office.Core
     public interface IRibbonUI
     {
         void Invalidate();
-        void InvalidateControl(string ControlID);
     }
 
     // Implemented by the host for the control a ribbon callback is made for.

@@ -41,12 +41,6 @@ namespace OfficeStub
             lock (SyncRoot) fSession = lSession;
         }
 
-        // An empty session: default folders, the Contacts address list, no account, no global address list.
-        public static void Reset()
-        {
-            lock (SyncRoot) fSession = new NameSpace();
-        }
-
         internal static byte[] NewEntryID()
         {
             long lNumber;
@@ -64,12 +58,6 @@ namespace OfficeStub
         public static Action<Inspector> CloseInspector;    // MailItem.Close / Inspector.Close / Delete closed it
         public static Action<Explorer> ExplorerChanged;    // the explorer's folder, its content or the selection changed
                                                            // (may come from the add-in's timer threads)
-        // The user switched to this open inspector's window: it becomes the active inspector (same as Inspector.Activate).
-        public static void ActivateInspector(Inspector aInspector)
-        {
-            if (aInspector != null) aInspector.Activate();
-        }
-
         internal static void FolderChanged(MAPIFolder aFolder)
         {
             Explorer lExplorer = Store.Session.ExplorerObject;

@@ -17,10 +17,9 @@ namespace Microsoft.Office.Interop.Outlook
         private readonly PropertyBag fProps = new PropertyBag();
         internal readonly List<AddressEntry> GalEntries = new List<AddressEntry>();
 
-        internal AddressList(string aName, OlAddressListType aType, MAPIFolder aContactsFolder, byte[] aSectionUID)
+        internal AddressList(string aName, MAPIFolder aContactsFolder, byte[] aSectionUID)
         {
             Name = aName;
-            AddressListType = aType;
             fContactsFolder = aContactsFolder;
             fProps.Set(PR_DISPLAY_NAME, aName);
             SectionUID = aSectionUID;
@@ -32,7 +31,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public string Name { get; private set; }
-        public OlAddressListType AddressListType { get; private set; }
         public bool IsInitialAddressList { get; internal set; }
         public PropertyAccessor PropertyAccessor { get { return new PropertyAccessor(fProps); } }
 

@@ -22,8 +22,7 @@ namespace Microsoft.Office.Interop.Outlook
     public enum OlImportance
     {
         olImportanceLow = 0,
-        olImportanceNormal = 1,
-        olImportanceHigh = 2
+        olImportanceNormal = 1
     }
 
     public enum OlUserPropertyType
@@ -44,34 +43,18 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlMailRecipientType
     {
-        olOriginator = 0,
-        olTo = 1,
-        olCC = 2,
-        olBCC = 3
+        olTo = 1
     }
 
     public enum OlAddressEntryUserType
     {
         olExchangeUserAddressEntry = 0,
         olExchangeDistributionListAddressEntry = 1,
-        olExchangePublicFolderAddressEntry = 2,
-        olExchangeAgentAddressEntry = 3,
-        olExchangeOrganizationAddressEntry = 4,
         olExchangeRemoteUserAddressEntry = 5,
         olOutlookContactAddressEntry = 10,
         olOutlookDistributionListAddressEntry = 11,
-        olLdapAddressEntry = 20,
         olSmtpAddressEntry = 30,
         olOtherAddressEntry = 40
-    }
-
-    public enum OlAddressListType
-    {
-        olExchangeGlobalAddressList = 0,
-        olExchangeContainer = 1,
-        olOutlookAddressList = 2,
-        olOutlookLdapAddressList = 3,
-        olCustomAddressList = 4
     }
 
     public enum OlFormRegionMode
@@ -83,7 +66,6 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlFormRegionSize
     {
-        olFormRegionTypeSeparate = 0,
-        olFormRegionTypeAdjoining = 1
+        olFormRegionTypeSeparate = 0
     }
 }

@@ -20,7 +20,6 @@ namespace Microsoft.Office.Interop.Outlook
         string MessageClass { get; set; }
         OlImportance Importance { get; set; }
         DateTime SentOn { get; }
-        DateTime ReceivedTime { get; }
         bool Sent { get; }
         string EntryID { get; }
         bool Saved { get; }
@@ -40,7 +39,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
         internal const uint PR_IMPORTANCE = 0x00170003;
         internal const uint PR_CLIENT_SUBMIT_TIME = 0x00390040;
-        internal const uint PR_MESSAGE_DELIVERY_TIME = 0x0E060040;
         internal const uint PR_MESSAGE_FLAGS = 0x0E070003;
         internal const uint PR_BODY = 0x1000001F;
         private const int MSGFLAG_READ = 0x1;
@@ -94,7 +92,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         public bool Sent { get { return ((int)Props.Get(PR_MESSAGE_FLAGS) & MSGFLAG_UNSENT) == 0; } }
         public DateTime SentOn { get { return LocalTime(PR_CLIENT_SUBMIT_TIME); } }
-        public DateTime ReceivedTime { get { return LocalTime(PR_MESSAGE_DELIVERY_TIME); } }
 
         private DateTime LocalTime(uint aTag)
         {

@@ -53,7 +53,7 @@ namespace Microsoft.Office.Interop.Outlook
             fFolders[OlDefaultFolders.olFolderDrafts] = new MAPIFolder(this, "Drafts");
             fFolders[OlDefaultFolders.olFolderDeletedItems] = new MAPIFolder(this, "Deleted Items");
             fFolders[OlDefaultFolders.olFolderContacts] = new MAPIFolder(this, "Contacts");
-            fAddressLists.Add(new AddressList("Contacts", OlAddressListType.olOutlookAddressList, fFolders[OlDefaultFolders.olFolderContacts], null));
+            fAddressLists.Add(new AddressList("Contacts", fFolders[OlDefaultFolders.olFolderContacts], null));
             ExplorerObject = new Explorer(this, fFolders[OlDefaultFolders.olFolderInbox]);
         }
 
@@ -150,7 +150,7 @@ namespace Microsoft.Office.Interop.Outlook
             JObject lGal = aData["GlobalAddressList"] as JObject;
             if (lGal != null)
             {
-                AddressList lList = new AddressList((string)lGal["Name"] ?? "Global Address List", OlAddressListType.olExchangeGlobalAddressList, null, lSectionUID);
+                AddressList lList = new AddressList((string)lGal["Name"] ?? "Global Address List", null, lSectionUID);
                 foreach (JObject lData in (lGal["Users"] as JArray ?? new JArray()).OfType<JObject>())
                     lList.GalEntries.Add(new ExchangeUser((string)lData["Name"], (string)lData["FirstName"], (string)lData["LastName"],
                         (string)lData["PrimarySmtpAddress"], (string)lData["MobileTelephoneNumber"]));

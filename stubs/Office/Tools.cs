@@ -133,9 +133,7 @@ namespace Microsoft.Office.Tools.Outlook
     public class FormRegionManifestIcons
     {
         public System.Drawing.Icon Window { get; set; }
-        public System.Drawing.Icon Page { get; set; }
         public System.Drawing.Icon Read { get; set; }
-        public System.Drawing.Icon Unread { get; set; }
     }
 
     public class FormRegionManifest
@@ -167,13 +165,9 @@ namespace Microsoft.Office.Tools.Outlook
             : base(cancel)
         {
             OutlookItem = outlookItem;
-            FormRegionMode = formRegionMode;
-            FormRegionSize = formRegionSize;
         }
 
         public object OutlookItem { get; private set; }
-        public OlFormRegionMode FormRegionMode { get; private set; }
-        public OlFormRegionSize FormRegionSize { get; private set; }
     }
 
     public delegate void FormRegionInitializingEventHandler(object sender, FormRegionInitializingEventArgs e);

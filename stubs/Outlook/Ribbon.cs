@@ -90,8 +90,6 @@ namespace OutlookHost
 			}
 		}
 
-		public void InvalidateControl(string aControlID) { Invalidate(); }
-
 		// calls the add-in's callback aName on its ribbon object, as Office does through IDispatch
 		internal object Call(string aName, params object[] aArgs)
 		{
