@@ -106,7 +106,7 @@ namespace Microsoft.Office.Tools.Outlook
 
         public FormRegionInitializingEventArgs CreateFormRegionInitializingEventArgs(object outlookItem, OlFormRegionMode formRegionMode, OlFormRegionSize formRegionSize, bool cancel)
         {
-            return new FormRegionInitializingEventArgs(outlookItem, formRegionMode, formRegionSize, cancel);
+            return new FormRegionInitializingEventArgs(outlookItem, cancel);
         }
     }
 
@@ -161,7 +161,7 @@ namespace Microsoft.Office.Tools.Outlook
 
     public class FormRegionInitializingEventArgs : System.ComponentModel.CancelEventArgs
     {
-        public FormRegionInitializingEventArgs(object outlookItem, OlFormRegionMode formRegionMode, OlFormRegionSize formRegionSize, bool cancel)
+        public FormRegionInitializingEventArgs(object outlookItem, bool cancel)
             : base(cancel)
         {
             OutlookItem = outlookItem;
