@@ -63,7 +63,7 @@ namespace PrireFen
         public override string ToString()
         {
             if (fAddressList == null)
-                return fAccount.DisplayName;
+                return this.DisplayName;
             return this.fPrefix + this.fAddressList.Name;
         }
     } 

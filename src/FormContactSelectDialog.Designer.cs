@@ -249,7 +249,14 @@ namespace PrireFen
                         break;
 
                     case Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeDistributionListAddressEntry:  
-                        lName = Convert.ToString(lEntry.GetExchangeDistributionList().Name);
+                        Microsoft.Office.Interop.Outlook.ExchangeDistributionList lDistList = lEntry.GetExchangeDistributionList();
+
+                        if (lDistList == null)
+                        {
+                            continue;
+                        }
+
+                        lName = Convert.ToString(lDistList.Name);
                         lViewName = lName;
                         lType = 2;
                         break;
@@ -264,7 +271,7 @@ namespace PrireFen
                         || (!String.IsNullOrWhiteSpace(lName) && lName.ToLower().Contains(sSearchLower))
                         || (!String.IsNullOrWhiteSpace(lViewName) && lViewName.ToLower().Contains(sSearchLower))
                         || (!String.IsNullOrWhiteSpace(lMobileNumber) && lMobileNumber.Contains(sSearchLower))
-                        || (!String.IsNullOrWhiteSpace(lMailAdress) && lMailAdress.Contains(sSearchLower)))
+                        || (!String.IsNullOrWhiteSpace(lMailAdress) && lMailAdress.ToLower().Contains(sSearchLower)))
                     {
                         lCount = lCount + 1;
                         lIdx = dGVContacts.Rows.Add(new string[] { lName, lViewName, lMobileNumber });

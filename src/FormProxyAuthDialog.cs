@@ -180,6 +180,7 @@ namespace PrireFen
 
             this.tbProxyPass.Location = new Point(125, 41);
             this.tbProxyPass.Name = "tbProxyPass";
+            this.tbProxyPass.PasswordChar = '*';
             this.tbProxyPass.Size = new Size(254, 20);
             this.tbProxyPass.TabIndex = 10;
 
@@ -236,6 +237,7 @@ namespace PrireFen
             this.Text = "Authentifizierung erforderlich";
             this.TopMost = true;
             this.Load += new EventHandler(this.FormProxyAuthDialog_Load);
+            this.Shown += new EventHandler(this.FormProxyAuthDialog_Shown);
             this.paMessage.ResumeLayout(false);
             this.paInput.ResumeLayout(false);
             this.paInput.PerformLayout();

@@ -63,7 +63,7 @@ namespace PrireFen
         private void frmSMSComposer_FormRegionClosed(System.Object sender, System.EventArgs e)
         {
             Globals.PrireFen.removeSMSComposer(this);
-            if (paInitWait.Visible) SyncMessageItemFromGUI();
+            if (!paInitWait.Visible) SyncMessageItemFromGUI();
             if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("call SMSComposer_FormRegionClosed()");
         }
 
@@ -570,11 +570,19 @@ namespace PrireFen
                         fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber), MyResolveOutString, MyRecipientEntry));
                     }
 
-                    // resolved a group
-                    if (MyResolveOutObj is Outlook.DistListItem)
+                    // resolved a user of the global address list
+                    if (MyResolveOutObj is Outlook.ExchangeUser)
+                    {
+                        myReceiverType = 1;
+                        RecipientList.Add(Convert.ToString((MyResolveOutObj as Outlook.ExchangeUser).PrimarySmtpAddress));
+                        fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyResolveOutObj as Outlook.ExchangeUser).MobileTelephoneNumber), MyResolveOutString, MyRecipientEntry));
+                    }
+
+                    // resolved a group (the display name is the group's Subject or Name)
+                    if ((MyResolveOutObj is Outlook.DistListItem) || (MyResolveOutObj is Outlook.ExchangeDistributionList))
                     {
                         myReceiverType = 2;
-                        RecipientList.Add(Convert.ToString((MyResolveOutObj as Outlook.DistListItem).Subject));
+                        RecipientList.Add(MyResolveOutString);
                         System.Collections.Generic.List<String> MemberList = Globals.PrireFen.getMemberList(MyResolveOutString, true);
                         foreach (String MyMemberEntry in MemberList)
                         {
@@ -586,12 +594,14 @@ namespace PrireFen
                                 }
                                 else
                                 {
-                                    fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyMemberMyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
+                                    // a user of the global address list has its own mobile number; anything else (a nested group) is checked as the entry it is
+                                    fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString(MyMemberMyResolveOutObj is Outlook.ExchangeUser ? (MyMemberMyResolveOutObj as Outlook.ExchangeUser).MobileTelephoneNumber : MyMemberEntry), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
                                 }
                             }
                             else
                             {
-                                fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyMemberMyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
+                                // not resolved: a contact without a mobile number gives an empty one, an unknown entry (e.g. a number) is checked as it is
+                                fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString(MyMemberMyResolveOutObj is Outlook.ContactItem ? (MyMemberMyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber : MyMemberEntry), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
                             }
                         }
                     }

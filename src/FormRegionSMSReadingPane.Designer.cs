@@ -101,7 +101,7 @@ namespace PrireFen
             fToMSISDNEditBox.Location = fToMSISDNEditBoxPlaceholder.Location;
             fToMSISDNEditBox.Name = "myDestinationLabelEditor";
             fToMSISDNEditBox.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.Vertical;
-            fToMSISDNEditBox.Size = new System.Drawing.Size(paInfo.Size.Width - fFromMSISDNEditBox.Location.X, fToMSISDNEditBoxPlaceholder.Size.Height);
+            fToMSISDNEditBox.Size = new System.Drawing.Size(paInfo.Size.Width - fToMSISDNEditBox.Location.X, fToMSISDNEditBoxPlaceholder.Size.Height);
             fToMSISDNEditBox.MinimumSize = fToMSISDNEditBoxPlaceholder.MinimumSize;
             fToMSISDNEditBox.TabIndex = 42;
             fToMSISDNEditBox.Text = "";
@@ -140,7 +140,7 @@ namespace PrireFen
             mail.MessageClass = "IPM.SMS";
             mail.Subject = getRessourceString("ReplyPrefix") + item.Subject;
             mail.Body = "";
-            mail.To = item.Sender.Name;
+            mail.To = item.Sender == null ? "" : item.Sender.Name;
             mail.Display(false);
         }
 

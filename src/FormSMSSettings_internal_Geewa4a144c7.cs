@@ -206,6 +206,7 @@ namespace PrireFen
 
         private void FormSMSSettings_FormClosed(object sender, FormClosedEventArgs e)
         {
+            if (TimerRefreshAccountInfo != null) TimerRefreshAccountInfo.Dispose();
             // The language combo changes the add-in's culture at once, while Locale changes only
             // on save; after Cancel or closing the window this puts the stored language back, and
             // after a save both match and nothing happens.
@@ -267,7 +268,8 @@ namespace PrireFen
             if ( Globals.PrireFen.AccInfoFixedSenderEnabled )
             {
                 // Bevore the original content of the TextBox is lost, save it to the settings !!!
-                Globals.PrireFen.Source = tbSource.Text;
+                // Once locked, the box holds the fixed value, so a later refresh keeps the saved one.
+                if (tbSource.Enabled) Globals.PrireFen.Source = tbSource.Text;
 
                 // Replacing the text raises tbSource_TextChanged, so the fixed sender value is
                 // checked by checkSourceID like typed input.

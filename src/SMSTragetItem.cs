@@ -26,6 +26,11 @@ namespace PrireFen
             return this.MSISDN.Equals(other.MSISDN);
         }
 
+        public override int GetHashCode()
+        {
+            return this.MSISDN.GetHashCode();
+        }
+
         public override string ToString()
         {
             return this.MSISDN;

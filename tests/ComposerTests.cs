@@ -33,6 +33,19 @@ namespace PrireFen.Tests
             Assert.Equal("", Dialogs.All());
         }
 
+        // a group's members: a contact, a user of the global address list, a number; a global list's group and user
+        [Fact]
+        public void Send_ToGroupsAndGlobalAddressList_ReachesEachMember()
+        {
+            AddIn.Start(fGateway);
+            Outlook.MailItem lItem = Composer.Send(Composer.New(), "Projekt; Max Braun", "Hallo");
+            Assert.Equal(new[] { "+491712345678", "+491601112223", "+491605556667", "+4915122334455" },
+                Enumerable.Range(0, (int)Composer.Prop(lItem, "SMSCount")).Select(i => (string)Composer.Prop(lItem, "SMSMSISDN" + i)));
+            lItem = Composer.Send(Composer.New(), "Vertrieb", "Hallo");
+            Assert.Equal(2, Composer.Prop(lItem, "SMSCount"));
+            Assert.Equal("", Dialogs.All());
+        }
+
         [Theory]
         [InlineData("Anna Berger", "  ", "FormSMSComposer_MsgErrorEmptyMessage")]
         [InlineData("0151 12", "Hallo", "FormSMSComposer_MsgInputInvalidMSISDN")]

@@ -28,10 +28,12 @@ namespace PrireFen.Tests
                 WebRequest.DefaultWebProxy = new Proxy(lGateway.Url);
                 try
                 {
+                    char lMask = '\0';
                     Dialogs.Answer = aForm =>
                     {
                         if (aForm is FormProxyAuthDialog)
                         {
+                            lMask = ((TextBox)aForm.Controls.Find("tbProxyPass", true)[0]).PasswordChar;
                             Dialogs.SetText(aForm, "tbProxyUser", "proxyuser");
                             Dialogs.SetText(aForm, "tbProxyPass", "proxypass");
                             ((Button)aForm.Controls.Find("buOk", true)[0]).PerformClick();
@@ -43,6 +45,7 @@ namespace PrireFen.Tests
                     Assert.True(Ui.WaitFor(() => lResult.HasValue, 30000), Dialogs.All());
                     Assert.True(lResult.Value, lAddIn.getLastError() + Environment.NewLine + Dialogs.All());
                     Assert.StartsWith("FormProxyAuthDialog", Dialogs.All());
+                    Assert.Equal('*', lMask);   // the password is not shown
                 }
                 finally
                 {

@@ -30,5 +30,22 @@ namespace PrireFen.Tests
             Assert.EndsWith("Zustellung fehlgeschlagen (Teilnehmer unbekannt)", lRows[1][2]);
             Assert.Equal("\uFEFFAnna Berger(+49 171 2345678); 0151 23456789", Ui.Invoke(() => AddIn.Private<MSISDNEditBox>(lPane, "fToMSISDNEditBox").Text));
         }
+
+        // an SMS without a sender, which the pane shows with an empty sender, can be answered
+        [Fact]
+        public void ItemWithoutSender_ReplyOpensComposer()
+        {
+            AddIn.Start(fGateway);
+            Outlook.MailItem lItem = (Outlook.MailItem)new Outlook.Application().CreateItem(Outlook.OlItemType.olMailItem);
+            lItem.MessageClass = "IPM.SMS";
+            lItem.Body = "Hallo";
+            Ui.Invoke(() =>
+            {
+                Control lPane = Windows.Region(lItem, Outlook.OlFormRegionMode.olFormRegionPreview, null);
+                ((Microsoft.Office.Tools.Outlook.FormRegionBase)lPane).HostShow();
+                AddIn.Private<ToolStripButton>(lPane, "tbActionReply").PerformClick();
+            });
+            Assert.True(Ui.WaitFor(() => Globals.FormRegions[new Outlook.Application().ActiveInspector()].frmSMSComposer != null));
+        }
     }
 }

@@ -69,6 +69,33 @@ namespace PrireFen.Tests
             Assert.False(lAddIn.SetupNeeded);
         }
 
+        // an account with a fixed sender: the box shows it, the user's own sender stays saved however often the account is read
+        [Fact]
+        public void FixedSender_TestedTwice_OwnSenderKept()
+        {
+            PrireFen lAddIn = AddIn.Start(fGateway, false);
+            lAddIn.UserID = "anna";
+            lAddIn.UserPass = "anna-pass";
+            lAddIn.Source = "Praxis";
+            string lShown = null;
+            Dialogs.Answer = aForm =>
+            {
+                if (!(aForm is FormSMSSettings)) return DialogResult.OK;
+                if (lShown == null) aForm.BeginInvoke((Action)(() =>
+                {
+                    Press(aForm, "BuTestSetup");
+                    Press(aForm, "BuTestSetup");
+                    lShown = aForm.Controls.Find("tbSource", true)[0].Text;
+                    Press(aForm, "BuSaveSetup");
+                }));
+                lShown = lShown ?? "";
+                return DialogResult.None;
+            };
+            OpenFromRibbon(lAddIn);
+            Assert.Equal("+491712345678", lShown);
+            Assert.Equal("Praxis", Registry.GetValue(AddIn.Key, "SourceID", null));
+        }
+
         [Fact]
         public void SettingsPassword_OpeningAsksForIt_WrongOneRefused()
         {
