@@ -20,12 +20,14 @@ namespace PrireFen
             try
             {
                 Outlook.MAPIFolder pfSentFolder = this.Application.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail);
+                // FindNext continues the Find of the same Items object; each read of Folder.Items gives a new one
+                Outlook.Items pfSentItems = pfSentFolder.Items;
 
                 object DLRRequestObj = null;
 
                 try
                 {
-                    DLRRequestObj = pfSentFolder.Items.Find("[SMSHandleDLRRequest] = True");
+                    DLRRequestObj = pfSentItems.Find("[SMSHandleDLRRequest] = True");
                 }
                 // Create sample field if not exist
                 catch (Exception)
@@ -33,7 +35,7 @@ namespace PrireFen
                     try
                     {
                         pfSentFolder.UserDefinedProperties.Add("SMSHandleDLRRequest", Outlook.OlUserPropertyType.olYesNo);
-                        DLRRequestObj = pfSentFolder.Items.Find("[SMSHandleDLRRequest] = True");
+                        DLRRequestObj = pfSentItems.Find("[SMSHandleDLRRequest] = True");
                     }
                     catch (Exception UserPropEx)
                     {
@@ -57,7 +59,7 @@ namespace PrireFen
                         if (readUserPropertyDef(DLRRequestMail, "SMSNextDLRRequest", DateTime.Now) > currentDate)
                         {
                             NumActiveItems++;
-                            DLRRequestObj = pfSentFolder.Items.FindNext();
+                            DLRRequestObj = pfSentItems.FindNext();
                             continue;
                         }
                         else
@@ -237,7 +239,17 @@ namespace PrireFen
                                         {
                                             DebugWrite("Fetch DLR failed  for SMS \"" + SMScliMsgID + "\" in Message #" + DLRRequestMail.EntryID);
                                         }
-                                        isPending = true;
+
+                                        // after the timeout the item is given up as without a report, as above
+                                        if (isAborted)
+                                        {
+                                            setUserProperty(DLRRequestMail, "SMSDLRState" + SMSEntry, 6, Outlook.OlUserPropertyType.olInteger);
+                                            setUserProperty(DLRRequestMail, "SMSDLRDate" + SMSEntry, DateTime.Now, Outlook.OlUserPropertyType.olDateTime);
+                                        }
+                                        else
+                                        {
+                                            isPending = true;
+                                        }
                                     }
                                 }
                             }
@@ -265,7 +277,7 @@ namespace PrireFen
                         }
                     }
 
-                    DLRRequestObj = pfSentFolder.Items.FindNext();
+                    DLRRequestObj = pfSentItems.FindNext();
                 }
 
                 if (NumActiveItems == 0)

@@ -83,7 +83,7 @@ namespace PrireFen
                                 messageClass = SMS_MESSAGE_CLASS;
                             mi.MessageClass = messageClass;
                             mi.Importance = Outlook.OlImportance.olImportanceLow;
-                            mi.MessageClass = SMS_MESSAGE_CLASS;
+                            mi.MessageClass = messageClass;
                             this.setMAPIProperty(mi, "PR_MESSAGE_FLAGS", "0x0E070003", 0x2, "receive sms");
 
                             if (!mi.Saved)

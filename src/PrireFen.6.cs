@@ -36,12 +36,12 @@ namespace PrireFen
                 }
                 else
                 {
-                    rslt = true;
                     if (rqRslt.existsDataField("Error"))
                     {
                         setLastError(Format(getRessourceString("ErrorRequestSMSReveiver_SrvError"), Convert.ToString(rqRslt.getDataField("ErrorText", "<no error message>"))));
                     }else if (rqRslt.ResponseData is JArray)
                     {
+                        rslt = true;
                         if (((JArray)rqRslt.ResponseData).Count == 0 )
                         {
                             if (DebugEnabled)

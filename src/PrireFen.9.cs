@@ -204,7 +204,7 @@ namespace PrireFen
         // getter/setter for last error description string
         public string getLastErrorDesc()
         {
-            return fLastErrorMsg;
+            return fLastErrorDesc;
         }
 
         public void setLastError(string aErrorMessage, string aErrorDesc = "")
@@ -238,8 +238,10 @@ namespace PrireFen
         {
             try
             {
-                if (Registry.CurrentUser.OpenSubKey(fApplicationUserRegistryPath) != null)
+                RegistryKey lAppKey = Registry.CurrentUser.OpenSubKey(fApplicationUserRegistryPath);
+                if (lAppKey != null)
                 {
+                    lAppKey.Close();
                     fWriteDebugLog = Convert.ToBoolean(Registry.GetValue("HKEY_CURRENT_USER\\" + fApplicationUserRegistryPath, "DebugLogEnable", 0));
                     fFileLogPath = (string)Registry.GetValue("HKEY_CURRENT_USER\\" + fApplicationUserRegistryPath, "DebugLogFile", "");
                     fFileLogPath = fFileLogPath.Trim(new char[] { '"' } );
@@ -531,7 +533,7 @@ namespace PrireFen
             // extract param1 (fullname) and param2 (identifier in brackets)
             int lBracketOpen = lNameString.IndexOf('(');
             int lBracketClose = lNameString.IndexOf(')');
-            if ((lBracketOpen != -1) && (lBracketClose != -1))
+            if ((lBracketOpen != -1) && (lBracketClose > lBracketOpen))
             {
                 lIdentifierStr = lNameString.Substring(lBracketOpen + 1, lBracketClose - lBracketOpen - 1);
                 lNameString = lNameString.Substring(0, lBracketOpen).Trim();
@@ -904,7 +906,7 @@ namespace PrireFen
             int indx = 0;
             foreach(String replStr in parameters)
             {
-                retVal = Regex.Replace(retVal, @"\{"+Convert.ToString(indx)+"\\}", replStr);
+                retVal = Regex.Replace(retVal, @"\{"+Convert.ToString(indx)+"\\}", replStr.Replace("$", "$$")); // "$" in a value is no substitution
                 indx += 1;
             }
             return retVal;

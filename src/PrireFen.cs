@@ -266,6 +266,7 @@ namespace PrireFen
 
                     fSetting_UserPass = "";
                     fSetting_Validated = false;
+                    fSetting_SetupNeeded = true;
 
                 }
             }

@@ -11,7 +11,7 @@ namespace PrireFen.Tests
         private readonly Gateway fGateway;
         public ApiTests(GatewayFixture aFixture) { fGateway = aFixture.Gateway; }
 
-        private static int ClosedPort()
+        internal static int ClosedPort()
         {
             TcpListener lListener = new TcpListener(IPAddress.Loopback, 0);
             lListener.Start();

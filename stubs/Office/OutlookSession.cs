@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 using OfficeStub;
 
@@ -174,25 +173,25 @@ namespace Microsoft.Office.Interop.Outlook
         {
             fSession = aSession;
             Name = aName;
-            Items = new Items(this);
             UserDefinedProperties = new UserDefinedProperties();
         }
 
         public string Name { get; private set; }
         public string FolderPath { get { return "\\\\" + fSession.StoreName + "\\" + Name; } }
-        public Items Items { get; private set; }
+        // a new Items object at each read, as Outlook gives one
+        public Items Items { get { return new Items(this); } }
         public UserDefinedProperties UserDefinedProperties { get; private set; }
 
         internal List<OutlookItem> Snapshot() { lock (Store.SyncRoot) return new List<OutlookItem>(ItemList); }
     }
 
-    // One Items object per folder, so a FindNext continues the last Find of the calling thread on that folder.
+    // A FindNext continues the last Find of the same Items object; without one it finds nothing.
     public class Items : IEnumerable
     {
         private class FindState { internal ItemFilter Filter; internal List<OutlookItem> Candidates; internal int Next; }
 
         private readonly MAPIFolder fFolder;
-        private readonly ThreadLocal<FindState> fFind = new ThreadLocal<FindState>();
+        private FindState fFind;
 
         internal Items(MAPIFolder aFolder) { fFolder = aFolder; }
 
@@ -212,14 +211,13 @@ namespace Microsoft.Office.Interop.Outlook
         public dynamic Find(string Filter)
         {
             FindState lState = new FindState { Filter = new ItemFilter(Filter, fFolder), Candidates = fFolder.Snapshot() };
-            fFind.Value = lState;
+            fFind = lState;
             return Continue(lState);
         }
 
         public dynamic FindNext()
         {
-            FindState lState = fFind.Value;
-            return lState == null ? null : Continue(lState);
+            return fFind == null ? null : Continue(fFind);
         }
 
         private OutlookItem Continue(FindState aState)
