@@ -4,9 +4,9 @@ namespace PrireFen
     {
         [Microsoft.Office.Tools.Outlook.FormRegionMessageClass("IPM.SMS")]
         [Microsoft.Office.Tools.Outlook.FormRegionName("PrireFen.FormRegionSMSReadingPane")]
-        public partial class FormRegion1Factory : Microsoft.Office.Tools.Outlook.IFormRegionFactory
+        public partial class FormRegionSMSReadingPaneFactory : Microsoft.Office.Tools.Outlook.IFormRegionFactory
         {
-            private void FormRegion1Factory_FormRegionInitializing(object sender, Microsoft.Office.Tools.Outlook.FormRegionInitializingEventArgs e)
+            private void FormRegionSMSReadingPaneFactory_FormRegionInitializing(object sender, Microsoft.Office.Tools.Outlook.FormRegionInitializingEventArgs e)
             {
             }
 
@@ -16,11 +16,11 @@ namespace PrireFen
             public event Microsoft.Office.Tools.Outlook.FormRegionInitializingEventHandler FormRegionInitializing;
 
             [System.Diagnostics.DebuggerNonUserCode()]
-            public FormRegion1Factory()
+            public FormRegionSMSReadingPaneFactory()
             {
                 this._Manifest = Globals.Factory.CreateFormRegionManifest();
                 FormRegionSMSReadingPane.InitializeManifest(this._Manifest, Globals.Factory);
-                this.FormRegionInitializing += new Microsoft.Office.Tools.Outlook.FormRegionInitializingEventHandler(this.FormRegion1Factory_FormRegionInitializing);
+                this.FormRegionInitializing += new Microsoft.Office.Tools.Outlook.FormRegionInitializingEventHandler(this.FormRegionSMSReadingPaneFactory_FormRegionInitializing);
             }
 
             [System.Diagnostics.DebuggerNonUserCode()]
@@ -385,7 +385,7 @@ namespace PrireFen
             this.buToggleDLRInfo = new System.Windows.Forms.Button();
             this.laDLRInfoCaption = new System.Windows.Forms.Label();
             this.splitDLRInfo = new System.Windows.Forms.Splitter();
-            this.toolStrip1 = new System.Windows.Forms.ToolStrip();
+            this.toolStripActionButtons = new System.Windows.Forms.ToolStrip();
             this.tbActionReply = new System.Windows.Forms.ToolStripButton();
             this.tbActionForward = new System.Windows.Forms.ToolStripSplitButton();
             this.tbActionForwardAsSMS = new System.Windows.Forms.ToolStripMenuItem();
@@ -397,7 +397,7 @@ namespace PrireFen
             this.paBody.SuspendLayout();
             this.paDLRInfo.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvDLRList)).BeginInit();
-            this.toolStrip1.SuspendLayout();
+            this.toolStripActionButtons.SuspendLayout();
             this.SuspendLayout();
             // 
             // paInfo
@@ -623,19 +623,19 @@ namespace PrireFen
             this.splitDLRInfo.TabStop = false;
             this.splitDLRInfo.Paint += new System.Windows.Forms.PaintEventHandler(this.objControl_Paint);
             // 
-            // toolStrip1
+            // toolStripActionButtons
             // 
-            this.toolStrip1.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
-            this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.toolStripActionButtons.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
+            this.toolStripActionButtons.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.tbActionReply,
             this.tbActionForward,
             this.tbActionUndock,
             this.tbActionDiscard});
-            this.toolStrip1.Location = new System.Drawing.Point(0, 0);
-            this.toolStrip1.Name = "toolStrip1";
-            this.toolStrip1.Size = new System.Drawing.Size(648, 25);
-            this.toolStrip1.TabIndex = 10;
-            this.toolStrip1.Text = "toolStripActionButtons";
+            this.toolStripActionButtons.Location = new System.Drawing.Point(0, 0);
+            this.toolStripActionButtons.Name = "toolStripActionButtons";
+            this.toolStripActionButtons.Size = new System.Drawing.Size(648, 25);
+            this.toolStripActionButtons.TabIndex = 10;
+            this.toolStripActionButtons.Text = "toolStripActionButtons";
             // 
             // tbActionReply
             // 
@@ -703,7 +703,7 @@ namespace PrireFen
             this.Controls.Add(this.paDLRInfo);
             this.Controls.Add(this.paBody);
             this.Controls.Add(this.paInfo);
-            this.Controls.Add(this.toolStrip1);
+            this.Controls.Add(this.toolStripActionButtons);
             this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
             this.Name = "FormRegionSMSReadingPane";
             this.Size = new System.Drawing.Size(648, 468);
@@ -717,8 +717,8 @@ namespace PrireFen
             this.paDLRInfo.ResumeLayout(false);
             this.paDLRInfo.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.dgvDLRList)).EndInit();
-            this.toolStrip1.ResumeLayout(false);
-            this.toolStrip1.PerformLayout();
+            this.toolStripActionButtons.ResumeLayout(false);
+            this.toolStripActionButtons.PerformLayout();
             this.ResumeLayout(false);
             this.PerformLayout();
         }

@@ -45,7 +45,7 @@ namespace PrireFen
         private System.Windows.Forms.Button buToggleDLRInfo;
         private System.Windows.Forms.Label laDLRInfoCaption;
         private System.Windows.Forms.Splitter splitDLRInfo;
-        private System.Windows.Forms.ToolStrip toolStrip1;
+        private System.Windows.Forms.ToolStrip toolStripActionButtons;
         private System.Windows.Forms.ToolStripButton tbActionReply;
         private System.Windows.Forms.ToolStripSplitButton tbActionForward;
         private System.Windows.Forms.ToolStripMenuItem tbActionForwardAsSMS;
@@ -62,7 +62,7 @@ namespace PrireFen
             fToggleDLRHeight = paDLRInfo.Size.Height;
         }
 
-        public partial class FormRegion1Factory
+        public partial class FormRegionSMSReadingPaneFactory
         {
             private Microsoft.Office.Tools.Outlook.FormRegionManifest _Manifest;
         }

@@ -28,7 +28,7 @@ namespace PrireFen
         /// </summary>
         private System.Windows.Forms.Panel PaDefaultSettings;
 
-        private System.Windows.Forms.PictureBox pictureBox1;
+        private System.Windows.Forms.PictureBox pBSignUpLogo;
         private System.Windows.Forms.Label laSignUpHeader;
         private System.Windows.Forms.TextBox tbSource;
         private System.Windows.Forms.Label laAccountSourceID;
@@ -146,7 +146,7 @@ namespace PrireFen
             this.pBUserIDError = new System.Windows.Forms.PictureBox();
             this.llaSignUpLink = new System.Windows.Forms.LinkLabel();
             this.laSignUpDescription = new System.Windows.Forms.Label();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.pBSignUpLogo = new System.Windows.Forms.PictureBox();
             this.laSignUpHeader = new System.Windows.Forms.Label();
             this.tbSource = new System.Windows.Forms.TextBox();
             this.laAccountSourceID = new System.Windows.Forms.Label();
@@ -184,7 +184,7 @@ namespace PrireFen
             ((System.ComponentModel.ISupportInitialize)(this.pBSourceIDError)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserPassError)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserIDError)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pBSignUpLogo)).BeginInit();
             this.PaAdvancedSettings.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.tbSettingPassError)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserContcatMaxMessageCountError)).BeginInit();
@@ -332,7 +332,7 @@ namespace PrireFen
             this.PaDefaultSettings.Controls.Add(this.pBUserIDError);
             this.PaDefaultSettings.Controls.Add(this.llaSignUpLink);
             this.PaDefaultSettings.Controls.Add(this.laSignUpDescription);
-            this.PaDefaultSettings.Controls.Add(this.pictureBox1);
+            this.PaDefaultSettings.Controls.Add(this.pBSignUpLogo);
             this.PaDefaultSettings.Controls.Add(this.laSignUpHeader);
             this.PaDefaultSettings.Controls.Add(this.tbSource);
             this.PaDefaultSettings.Controls.Add(this.laAccountSourceID);
@@ -485,17 +485,17 @@ namespace PrireFen
             this.laSignUpDescription.TabIndex = 24;
             this.laSignUpDescription.Text = "Melden Sie sich schnell und einfach an.";
             //
-            // pictureBox1
+            // pBSignUpLogo
             //
-            this.pictureBox1.Cursor = System.Windows.Forms.Cursors.Hand;
-            this.pictureBox1.Image = ((System.Drawing.Image)(resources.GetObject("pictureBox1.Image")));
-            this.pictureBox1.Location = new System.Drawing.Point(15, 40);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(256, 54);
-            this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
-            this.pictureBox1.TabIndex = 23;
-            this.pictureBox1.TabStop = false;
-            this.pictureBox1.Click += new System.EventHandler(this.linkLabelMP_Click);
+            this.pBSignUpLogo.Cursor = System.Windows.Forms.Cursors.Hand;
+            this.pBSignUpLogo.Image = ((System.Drawing.Image)(resources.GetObject("pBSignUpLogo.Image")));
+            this.pBSignUpLogo.Location = new System.Drawing.Point(15, 40);
+            this.pBSignUpLogo.Name = "pBSignUpLogo";
+            this.pBSignUpLogo.Size = new System.Drawing.Size(256, 54);
+            this.pBSignUpLogo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.pBSignUpLogo.TabIndex = 23;
+            this.pBSignUpLogo.TabStop = false;
+            this.pBSignUpLogo.Click += new System.EventHandler(this.linkLabelMP_Click);
             //
             // laSignUpHeader
             //
@@ -839,7 +839,7 @@ namespace PrireFen
             ((System.ComponentModel.ISupportInitialize)(this.pBSourceIDError)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserPassError)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserIDError)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pBSignUpLogo)).EndInit();
             this.PaAdvancedSettings.ResumeLayout(false);
             this.PaAdvancedSettings.PerformLayout();
             ((System.ComponentModel.ISupportInitialize)(this.tbSettingPassError)).EndInit();

@@ -65,7 +65,7 @@ namespace PrireFen
         {
             return new global::Microsoft.Office.Tools.Outlook.IFormRegionFactory[] {
                     new FormRegionSMSComposer.FormRegionSMSComposerFactory(),
-                    new FormRegionSMSReadingPane.FormRegion1Factory()};
+                    new FormRegionSMSReadingPane.FormRegionSMSReadingPaneFactory()};
         }
     }
 

@@ -6,7 +6,7 @@ namespace PrireFen
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     internal sealed class WindowFormRegionCollection : FormRegionCollectionBase
     {
-        internal FormRegionSMSReadingPane FormRegion1
+        internal FormRegionSMSReadingPane frmSMSReadingPane
         {
             get
             {
