@@ -20,12 +20,6 @@ using Microsoft.VisualStudio.Tools.Applications.Runtime;
 
 namespace PrireFen
 {
-    /// <summary>
-    ///   Gets called when outlook starts
-    /// </summary>
-    [global::Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObject(0)]
-    [global::System.Security.Permissions.PermissionSet(global::System.Security
-        .Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         private APIResponse execAPICall(string aURI, string aAuthStr, object aParameter,
@@ -39,12 +33,12 @@ namespace PrireFen
                     Environment.NewLine + "\tParameter : " + (String.IsNullOrEmpty(UserPass) ? Convert.ToString(aParameter) : Convert.ToString(aParameter).Replace(UserPass, "######")) +
                     Environment.NewLine + "\tSendAsJSON : " + Convert.ToString(SendAsJSON) +
                     Environment.NewLine + "\tRespAsJSON : " + Convert.ToString(RespAsJSON) +
-                    Environment.NewLine + "\tMethod : " + Convert.ToString(Method));
+                    Environment.NewLine + "\tMethod : " + Method);
 
             APIResponse ret = new APIResponse();
 
-            bool isHTTP401 = false;
-            string HTTP401Msg = "";
+            bool isProtocolError = false;
+            string ProtocolErrorMsg = "";
 
             WebRequest Request = WebRequest.Create(aURI);
             Request.Timeout = fSetting_HTTPTimeout;
@@ -64,7 +58,7 @@ namespace PrireFen
             if (SendAsJSON)
             {
                 Request.ContentType = "application/json";
-                PostData = Convert.ToString(Newtonsoft.Json.JsonConvert.SerializeObject(aParameter));
+                PostData = Newtonsoft.Json.JsonConvert.SerializeObject(aParameter);
             }
             else
             {
@@ -104,8 +98,8 @@ namespace PrireFen
                         handleException(ex, "API-Error", "execAPICall() -> TCP-Connect failed!");
                         break;
                     case WebExceptionStatus.ProtocolError:
-                        isHTTP401 = true;
-                        HTTP401Msg = Format(getRessourceString("ErrorAPICall_ProtocolError"), ex.Message);
+                        isProtocolError = true;
+                        ProtocolErrorMsg = Format(getRessourceString("ErrorAPICall_ProtocolError"), ex.Message);
                         if (((HttpWebResponse)Response).StatusCode == HttpStatusCode.ProxyAuthenticationRequired)
                         {
                             if (DebugEnabled) DebugWrite("Response.StatusCode is 407 - trigger ProxyAuthDialog.");
@@ -157,8 +151,8 @@ namespace PrireFen
                 catch (Exception ex)
                 {
                     ret.isError = true;
-                    if (isHTTP401)
-                        ret.ErrorMessage = HTTP401Msg;
+                    if (isProtocolError)
+                        ret.ErrorMessage = ProtocolErrorMsg;
                     else
                         ret.ErrorMessage = Format(getRessourceString("ErrorAPICall_ReadResponse"), ex.Message);
                     ret.ResponseStr = "";
@@ -169,14 +163,13 @@ namespace PrireFen
                 {
                     try
                     {
-                        dynamic dynObj = Newtonsoft.Json.JsonConvert.DeserializeObject(Uri.UnescapeDataString(ret.ResponseStr));
-                        ret.ResponseData = dynObj;
+                        ret.ResponseData = Newtonsoft.Json.JsonConvert.DeserializeObject(Uri.UnescapeDataString(ret.ResponseStr));
                     }
                     catch (Exception ex)
                     {
                         ret.isError = true;
-                        if (isHTTP401)
-                            ret.ErrorMessage = HTTP401Msg;
+                        if (isProtocolError)
+                            ret.ErrorMessage = ProtocolErrorMsg;
                         else
                             ret.ErrorMessage = Format(getRessourceString("ErrorAPICall_DecodeJSON"), ex.Message);
                         ret.ResponseData = new APIErrrorResponse();

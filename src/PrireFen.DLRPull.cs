@@ -9,8 +9,6 @@ using Newtonsoft.Json;
 
 namespace PrireFen
 {
-    [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
-    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         #region DLR-Pull
@@ -88,7 +86,7 @@ namespace PrireFen
                         else
                         {
                             int nextRetryMinutes;
-                            int requestCount = Convert.ToInt32(Convert.ToInt32(readUserPropertyDef(DLRRequestMail, "SMSDLRRequestCount", 0)));
+                            int requestCount = Convert.ToInt32(readUserPropertyDef(DLRRequestMail, "SMSDLRRequestCount", 0));
 
                             if (requestCount <= 1)
                             {

@@ -6,8 +6,6 @@ using Newtonsoft.Json.Linq;
 
 namespace PrireFen
 {
-    [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
-    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
 

@@ -16,22 +16,20 @@ using Office = Microsoft.Office.Core;
 
 namespace PrireFen
 {
-    [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
-    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen: OutlookAddInBase  { 
 
         private APIResponse execAPIGWCall(string aController, string aAuthStr, dynamic aParameter, Boolean SendAsJSON = true, Boolean RespAsJSON = true, String Method = "POST")
         {
             APIResponse result = null;
-            int vI = 0;
+            int vHostIndex = 0;
             if (apiAPIHostList.Length > 0)
             {
                 do
                 {
-                    result = execAPICall((apiAPIHostList[vI] + "/" + aController), aAuthStr, aParameter, SendAsJSON, RespAsJSON, Method);
-                    vI++;
+                    result = execAPICall((apiAPIHostList[vHostIndex] + "/" + aController), aAuthStr, aParameter, SendAsJSON, RespAsJSON, Method);
+                    vHostIndex++;
                 }
-                while (!(!result.isError || vI >= apiAPIHostList.Length));
+                while (result.isError && vHostIndex < apiAPIHostList.Length);
             }
             if (result == null)
             {
@@ -49,35 +47,35 @@ namespace PrireFen
                 DebugWrite("perform sendSMS()" + Environment.NewLine +
                     "\taUserID : " + aUserID + Environment.NewLine +
                     "\taUserPass : #######" + Environment.NewLine +
-                    "\taSourceID : " + Convert.ToString(aSourceID) + Environment.NewLine +
-                    "\taMSISDN : " + Convert.ToString(aMSISDN) + Environment.NewLine +
-                    "\taMessageStr : " + Convert.ToString(aMessageStr) + Environment.NewLine +
+                    "\taSourceID : " + aSourceID + Environment.NewLine +
+                    "\taMSISDN : " + aMSISDN + Environment.NewLine +
+                    "\taMessageStr : " + aMessageStr + Environment.NewLine +
                     "\taDeliverOn : " + Convert.ToString(aDeliverOn)
                     );
             }
             bool result = false;
             MessageIDStr = "";
-            string vM;
+            string vErrorMsg;
             string vMSISDN;
-            if (!this.parseMSISDN(aMSISDN, out vMSISDN, out vM))
+            if (!this.parseMSISDN(aMSISDN, out vMSISDN, out vErrorMsg))
             {
-                setLastError(vM);
+                setLastError(vErrorMsg);
                 return result;
             }
-            if (!this.checkSourceID(aSourceID, out vM))
+            if (!this.checkSourceID(aSourceID, out vErrorMsg))
             {
-                setLastError(vM);
+                setLastError(vErrorMsg);
                 return result;
             }
             aMessageStr = aMessageStr.Trim();
             if (aMessageStr == string.Empty)
             {
-                this.setLastError((string) this.getRessourceString("ErrorParseMessage_EmptyStr"));
+                this.setLastError(this.getRessourceString("ErrorParseMessage_EmptyStr"));
                 return result;
             }
             try
             {
-                APIResponse vResponse = this.execAPIGWCall(this.apiSenderControler, (string)null, (object)new
+                APIResponse vResponse = this.execAPIGWCall(this.apiSenderControler, null, new
                 {
                     userid = aUserID,
                     pass = aUserPass,
@@ -93,11 +91,11 @@ namespace PrireFen
                 }, false, false, "POST");
                 if (vResponse.isError)
                 {
-                    setLastError(Format((string) this.getRessourceString("ErrorSendSMS_CallFailed"), vResponse.ErrorMessage));
+                    setLastError(Format(this.getRessourceString("ErrorSendSMS_CallFailed"), vResponse.ErrorMessage));
                 }
                 else if (vResponse.ResponseStr.IndexOf(this.apiSMSOK) == 0)
                 {
-                    MessageIDStr = vResponse.ResponseStr.Substring(7).TrimEnd(Environment.NewLine.ToCharArray());
+                    MessageIDStr = vResponse.ResponseStr.Substring(this.apiSMSOK.Length).TrimEnd(Environment.NewLine.ToCharArray());
                     this.DebugWrite("sendSMS() ok" + Environment.NewLine + "\t" +
                     "MessageIDStr : " + MessageIDStr);
                     this.TimerDLRPull.Change(fSetting_DLRPullSendDelay, fSetting_DLRPullIntervall);
@@ -135,7 +133,7 @@ namespace PrireFen
             aDLR = default(DLRData);
             try
             {
-                APIResponse vResponse = (APIResponse)this.execAPIGWCall(apiStateControler, (string)null, (object)new
+                APIResponse vResponse = this.execAPIGWCall(apiStateControler, null, new
                 {
                     userid = fSetting_UserID,
                     pass = fSetting_UserPass,
@@ -146,7 +144,7 @@ namespace PrireFen
                 }, false, false, "POST");
                 if (vResponse.isError)
                 {
-                    setLastError(Format((string) this.getRessourceString("ErrorRequestDLR_CallFailed"), vResponse.ErrorMessage));
+                    setLastError(Format(this.getRessourceString("ErrorRequestDLR_CallFailed"), vResponse.ErrorMessage));
                 }
                 else
                 {

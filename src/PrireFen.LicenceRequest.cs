@@ -17,8 +17,6 @@ namespace PrireFen
 	/// <summary>
 	/// The PrireFen add-in allows to send SMS between Outlook and mobile phones.
 	/// </summary>
-	[Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
-	[PermissionSet(SecurityAction.Demand, Name="FullTrust")]
 	public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
 	{
 	/// <summary>

@@ -11,8 +11,6 @@ namespace PrireFen
     using System.Threading;
     using Newtonsoft.Json;
 
-    [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObjectAttribute(0)]
-    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         public string LicenceValidToStr
@@ -77,9 +75,9 @@ namespace PrireFen
 
         private void PrireFen_Shutdown(object sender, System.EventArgs e)
         {
-            TimerDLRPull.Change(-1, -1);
+            TimerDLRPull.Change(Timeout.Infinite, Timeout.Infinite);
             TimerDLRPull.Dispose();
-            TimerReceiverPull.Change(-1, -1);
+            TimerReceiverPull.Change(Timeout.Infinite, Timeout.Infinite);
             TimerReceiverPull.Dispose();
 
             saveMPLicenceData();

@@ -15,8 +15,6 @@ using Microsoft.VisualStudio.Tools.Applications.Runtime;
 
 namespace PrireFen
 {
-    [StartupObjectAttribute(0)]
-    [PermissionSet(SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         public void cbTimerReceiverPull(object obj)
@@ -26,7 +24,7 @@ namespace PrireFen
 
             try
             {
-                this.TimerReceiverPull.Change(-1, -1);
+                this.TimerReceiverPull.Change(Timeout.Infinite, Timeout.Infinite);
                 List<SMSData> data;
                 if (this.fetchSMS(out data))
                 {

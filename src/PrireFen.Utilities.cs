@@ -20,8 +20,6 @@ using System.Management;
 
 namespace PrireFen
 {
-    [global::Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObject(0)]
-	[global::System.Security.Permissions.PermissionSet(global::System.Security.Permissions.SecurityAction.Demand, Name=@"FullTrust")]
 	public sealed partial class PrireFen : OutlookAddInBase
     {
         const string fApplicationUserRegistryPath = @"Software\NorreRen\Office\Outlook\PrireFen";

@@ -14,8 +14,6 @@ using System.Diagnostics;
 
 namespace PrireFen
 {
-    [Microsoft.VisualStudio.Tools.Applications.Runtime.StartupObject(0)]
-    [System.Security.Permissions.PermissionSet(System.Security.Permissions.SecurityAction.Demand, Name = "FullTrust")]
     public sealed partial class PrireFen : Microsoft.Office.Tools.Outlook.OutlookAddInBase
     {
         #region Globale Variablen & Konstanten
@@ -295,7 +293,7 @@ namespace PrireFen
             }
             else
             {
-                TimerReceiverPull.Change(-1, -1);
+                TimerReceiverPull.Change(Timeout.Infinite, Timeout.Infinite);
             }
             
             // Beginn Debug im Log - Wenn aktiviert

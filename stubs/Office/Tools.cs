@@ -10,7 +10,7 @@ using Microsoft.Office.Interop.Outlook;
 
 namespace Microsoft.VisualStudio.Tools.Applications.Runtime
 {
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class StartupObjectAttribute : Attribute
     {
         public StartupObjectAttribute(int index) { Index = index; }
@@ -172,7 +172,7 @@ namespace Microsoft.Office.Tools.Outlook
 
     public delegate void FormRegionInitializingEventHandler(object sender, FormRegionInitializingEventArgs e);
 
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class FormRegionMessageClassAttribute : Attribute
     {
         public FormRegionMessageClassAttribute(string messageClass) { MessageClass = messageClass; }
