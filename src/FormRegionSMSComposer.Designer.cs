@@ -548,17 +548,17 @@ namespace PrireFen
 
             String MyResolveOutString;
             object MyResolveOutObj;
-            String MyMemberMyResolveOutString;
-            object MyMemberMyResolveOutObj;
+            String MyMemberResolveOutString;
+            object MyMemberResolveOutObj;
             Int32 myReceiverType;
 
-            System.Collections.Generic.List<String> fReceiverLines = new System.Collections.Generic.List<string>();
-            System.Collections.Generic.List<SMSTragetItem> fReceiversToCheck = new System.Collections.Generic.List<SMSTragetItem>();
+            System.Collections.Generic.List<String> MyInvalidMSISDNList = new System.Collections.Generic.List<string>();
+            System.Collections.Generic.List<SMSTragetItem> MyReceiversToCheck = new System.Collections.Generic.List<SMSTragetItem>();
 
             foreach (String MyRecipientEntry in fSendData_EntryList)
             {
-                fReceiversToCheck.Clear();
-                fReceiverLines.Clear();
+                MyReceiversToCheck.Clear();
+                MyInvalidMSISDNList.Clear();
                 myReceiverType = 0;
                 if (Globals.PrireFen.resolveNameStr(MyRecipientEntry, out MyResolveOutString, out MyResolveOutObj))
                 {
@@ -566,16 +566,16 @@ namespace PrireFen
                     if (MyResolveOutObj is Outlook.ContactItem)
                     {
                         myReceiverType = 1;
-                        RecipientList.Add(Convert.ToString((MyResolveOutObj as Outlook.ContactItem).Email1Address) );
-                        fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber), MyResolveOutString, MyRecipientEntry));
+                        RecipientList.Add((MyResolveOutObj as Outlook.ContactItem).Email1Address);
+                        MyReceiversToCheck.Add(new SMSTragetItem((MyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber, MyResolveOutString, MyRecipientEntry));
                     }
 
                     // resolved a user of the global address list
                     if (MyResolveOutObj is Outlook.ExchangeUser)
                     {
                         myReceiverType = 1;
-                        RecipientList.Add(Convert.ToString((MyResolveOutObj as Outlook.ExchangeUser).PrimarySmtpAddress));
-                        fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyResolveOutObj as Outlook.ExchangeUser).MobileTelephoneNumber), MyResolveOutString, MyRecipientEntry));
+                        RecipientList.Add((MyResolveOutObj as Outlook.ExchangeUser).PrimarySmtpAddress);
+                        MyReceiversToCheck.Add(new SMSTragetItem((MyResolveOutObj as Outlook.ExchangeUser).MobileTelephoneNumber, MyResolveOutString, MyRecipientEntry));
                     }
 
                     // resolved a group (the display name is the group's Subject or Name)
@@ -586,22 +586,22 @@ namespace PrireFen
                         System.Collections.Generic.List<String> MemberList = Globals.PrireFen.getMemberList(MyResolveOutString, true);
                         foreach (String MyMemberEntry in MemberList)
                         {
-                            if (Globals.PrireFen.resolveNameStr(MyMemberEntry, out MyMemberMyResolveOutString, out MyMemberMyResolveOutObj))
+                            if (Globals.PrireFen.resolveNameStr(MyMemberEntry, out MyMemberResolveOutString, out MyMemberResolveOutObj))
                             {
-                                if (MyMemberMyResolveOutObj is Outlook.ContactItem)
+                                if (MyMemberResolveOutObj is Outlook.ContactItem)
                                 {
-                                    fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString((MyMemberMyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
+                                    MyReceiversToCheck.Add(new SMSTragetItem((MyMemberResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber, MyResolveOutString, MyMemberResolveOutString));
                                 }
                                 else
                                 {
                                     // a user of the global address list has its own mobile number; anything else (a nested group) is checked as the entry it is
-                                    fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString(MyMemberMyResolveOutObj is Outlook.ExchangeUser ? (MyMemberMyResolveOutObj as Outlook.ExchangeUser).MobileTelephoneNumber : MyMemberEntry), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
+                                    MyReceiversToCheck.Add(new SMSTragetItem(MyMemberResolveOutObj is Outlook.ExchangeUser ? (MyMemberResolveOutObj as Outlook.ExchangeUser).MobileTelephoneNumber : MyMemberEntry, MyResolveOutString, MyMemberResolveOutString));
                                 }
                             }
                             else
                             {
                                 // not resolved: a contact without a mobile number gives an empty one, an unknown entry (e.g. a number) is checked as it is
-                                fReceiversToCheck.Add(new SMSTragetItem(Convert.ToString(MyMemberMyResolveOutObj is Outlook.ContactItem ? (MyMemberMyResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber : MyMemberEntry), MyResolveOutString, Convert.ToString(MyMemberMyResolveOutString)));
+                                MyReceiversToCheck.Add(new SMSTragetItem(MyMemberResolveOutObj is Outlook.ContactItem ? (MyMemberResolveOutObj as Outlook.ContactItem).MobileTelephoneNumber : MyMemberEntry, MyResolveOutString, MyMemberResolveOutString));
                             }
                         }
                     }
@@ -613,19 +613,19 @@ namespace PrireFen
                     // extract msisdn from entry string
                     int MyStart = MyRecipientEntry.IndexOf('(');
                     int MyEnd = MyRecipientEntry.IndexOf(')');
-                    if ((MyStart != -1) && (MyEnd != -1)) fReceiversToCheck.Add(new SMSTragetItem(MyRecipientEntry.Substring(MyStart, MyEnd - MyStart), MyRecipientEntry, MyRecipientEntry));
-                    else fReceiversToCheck.Add(new SMSTragetItem(MyRecipientEntry, MyRecipientEntry, MyRecipientEntry));
+                    if ((MyStart != -1) && (MyEnd != -1)) MyReceiversToCheck.Add(new SMSTragetItem(MyRecipientEntry.Substring(MyStart, MyEnd - MyStart), MyRecipientEntry, MyRecipientEntry));
+                    else MyReceiversToCheck.Add(new SMSTragetItem(MyRecipientEntry, MyRecipientEntry, MyRecipientEntry));
                 }
 
                 Boolean AllMsisdnChecked = true;
-                foreach (SMSTragetItem MyReceiver in fReceiversToCheck)
+                foreach (SMSTragetItem MyReceiver in MyReceiversToCheck)
                 {
                     String MyResolvedMSISDN;
                     if (!Globals.PrireFen.parseMSISDN(MyReceiver.MSISDN, out MyResolvedMSISDN))
                     {
                         AllMsisdnChecked = false;
                         if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid MSISDN '" + MyReceiver.MSISDN + "' found (Source : '" + MyReceiver.SourceName + "')");
-                        fReceiverLines.Add(MyReceiver.MSISDN);
+                        MyInvalidMSISDNList.Add(MyReceiver.MSISDN);
                     }
                     else
                     {
@@ -644,20 +644,20 @@ namespace PrireFen
                     if (myReceiverType == 0)
                     {
                         FormMessageBox.Show(getRessourceString("MsgInputInvalidMSISDN"), getRessourceString("HdrCheckNames"), MessageBoxButtons.OK, MessageBoxIcon.Error, false, false);
-                        if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid MSISDN '" + MyRecipientEntry.ToString() + "' -> cancel operation");
+                        if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid MSISDN '" + MyRecipientEntry + "' -> cancel operation");
                         return false;
                     }
                     else if (myReceiverType == 1)
                     {
                         FormMessageBox.Show(PrireFen.Format(getRessourceString("MsgContactInvalidMSISDN"), MyRecipientEntry), getRessourceString("HdrCheckNames"), MessageBoxButtons.OK, MessageBoxIcon.Error, false, false);
-                        if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid contact '" + MyRecipientEntry.ToString() + "' -> cancel operation");
+                        if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid contact '" + MyRecipientEntry + "' -> cancel operation");
                         return false;
                     }
                     else if (myReceiverType == 2)
                     {
-                        if (FormMessageBox.Show(PrireFen.Format(getRessourceString("MsgGroupContainsInvalidReceiver"), MyRecipientEntry, String.Join(", ", fReceiverLines.ToArray())), getRessourceString("HdrCheckNames"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning, false, false) == DialogResult.No)
+                        if (FormMessageBox.Show(PrireFen.Format(getRessourceString("MsgGroupContainsInvalidReceiver"), MyRecipientEntry, String.Join(", ", MyInvalidMSISDNList.ToArray())), getRessourceString("HdrCheckNames"), MessageBoxButtons.YesNo, MessageBoxIcon.Warning, false, false) == DialogResult.No)
                         {
-                            if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid receiver in group '" + MyRecipientEntry.ToString() + "' -> cancel operation");
+                            if (Globals.PrireFen.DebugEnabled) Globals.PrireFen.DebugWrite("send sms -> invalid receiver in group '" + MyRecipientEntry + "' -> cancel operation");
                             return false;
                         }
                     }
@@ -1167,7 +1167,6 @@ namespace PrireFen
         {
             private void FormSMSComposerFactory_FormRegionInitializing(object sender, Microsoft.Office.Tools.Outlook.FormRegionInitializingEventArgs e)
             {
-                object myOutlookItem = e.OutlookItem;
             }
 
             public event Microsoft.Office.Tools.Outlook.FormRegionInitializingEventHandler FormRegionInitializing;

@@ -163,14 +163,14 @@ namespace PrireFen
             PrireFen.setUserProperty(myOutlookItem, "SMSCount", aTargetItemList.Count, OlUserPropertyType.olInteger);
             for (int i = 0; i < aTargetItemList.Count; i++)
             {
-                String iCount = Convert.ToString(i);
+                String myIndexStr = Convert.ToString(i);
                 FormRegionSMSReadingPane.DLRStates myState = aSendStateList[i] ? FormRegionSMSReadingPane.DLRStates.dlrUnknown : FormRegionSMSReadingPane.DLRStates.dlrError;
-                PrireFen.setUserProperty(myOutlookItem, "SMSID" + iCount, aMessageIDList[i], OlUserPropertyType.olText);
-                PrireFen.setUserProperty(myOutlookItem, "SMSSendState" + iCount, aSendStateList[i], OlUserPropertyType.olYesNo);
-                PrireFen.setUserProperty(myOutlookItem, "SMSMSISDN" + iCount, aTargetItemList[i].MSISDN, OlUserPropertyType.olText);
-                PrireFen.setUserProperty(myOutlookItem, "SMSDisplayName" + iCount, aTargetItemList[i].DisplayName, OlUserPropertyType.olText);
-                PrireFen.setUserProperty(myOutlookItem, "SMSSendError" + iCount, aSendErrorList[i], OlUserPropertyType.olText);
-                PrireFen.setUserProperty(myOutlookItem, "SMSDLRState" + iCount, (int)myState, OlUserPropertyType.olInteger);
+                PrireFen.setUserProperty(myOutlookItem, "SMSID" + myIndexStr, aMessageIDList[i], OlUserPropertyType.olText);
+                PrireFen.setUserProperty(myOutlookItem, "SMSSendState" + myIndexStr, aSendStateList[i], OlUserPropertyType.olYesNo);
+                PrireFen.setUserProperty(myOutlookItem, "SMSMSISDN" + myIndexStr, aTargetItemList[i].MSISDN, OlUserPropertyType.olText);
+                PrireFen.setUserProperty(myOutlookItem, "SMSDisplayName" + myIndexStr, aTargetItemList[i].DisplayName, OlUserPropertyType.olText);
+                PrireFen.setUserProperty(myOutlookItem, "SMSSendError" + myIndexStr, aSendErrorList[i], OlUserPropertyType.olText);
+                PrireFen.setUserProperty(myOutlookItem, "SMSDLRState" + myIndexStr, (int)myState, OlUserPropertyType.olInteger);
             }
             PrireFen.setUserProperty(myOutlookItem, "SMSSendDate", fSendData_DeliverOn, OlUserPropertyType.olDateTime);
             PrireFen.setUserProperty(myOutlookItem, "Recipients", String.Join("; ", fSendData_EntryList.ToArray()), OlUserPropertyType.olText);

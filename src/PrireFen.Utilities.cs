@@ -651,7 +651,7 @@ namespace PrireFen
                 return lResult;
             GroupList.Add(aDistList.Subject);
 
-            // fix for 0-based array collection
+            // Outlook collections are 1-based
             for (int i = 1; i <= aDistList.MemberCount; i++)
             {
                 Recipient lRecip = aDistList.GetMember(i);
