@@ -40,7 +40,7 @@ namespace PrireFen
             fMSISDNEditBox.Location = new System.Drawing.Point(90, 360);
             fMSISDNEditBox.Name = "myRecipientsEditor";
             fMSISDNEditBox.ScrollBars = RichTextBoxScrollBars.Vertical;
-            fMSISDNEditBox.Size = new System.Drawing.Size(this.ClientSize.Width - 90 - 14, 21);
+            fMSISDNEditBox.Size = new System.Drawing.Size(this.ClientSize.Width - fMSISDNEditBox.Left - 14, 21);
             fMSISDNEditBox.TabIndex = 42;
             
             fMSISDNEditBox.setEntryList(fResultList);
@@ -63,7 +63,7 @@ namespace PrireFen
                 Globals.PrireFen.DebugWrite("Show FormContactSelectDialog");
             }
 
-            int lIt1 = -1;
+            int lInitialListIndex = -1;
             foreach (Microsoft.Office.Interop.Outlook.Account lAccount in Globals.PrireFen.Application.Session.Accounts)
             {
                 int lIndexItemStart = -1;
@@ -85,13 +85,13 @@ namespace PrireFen
 
                         if (lAddressList.IsInitialAddressList)
                         {
-                            lIt1 = lIndexItemStart;
+                            lInitialListIndex = lIndexItemStart;
                         }
                     }
                 }
             }
 
-            cBAddressBook.SelectedIndex = lIt1;
+            cBAddressBook.SelectedIndex = lInitialListIndex;
             
             populateAddresslist("");
         }
@@ -107,13 +107,13 @@ namespace PrireFen
             
             if (cBAddressBook.SelectedItem != null)
             {
-                string InfoLabel = (cBAddressBook.SelectedItem as AddressListSelectItem).DisplayName;
+                string lDisplayName = (cBAddressBook.SelectedItem as AddressListSelectItem).DisplayName;
 
                 this.BeginInvoke(new Action(() =>
                 {
-                    cBAddressBook.Text = InfoLabel;
+                    cBAddressBook.Text = lDisplayName;
                 }));
-                this.Text = PrireFen.Format(getRessourceString("Caption"), InfoLabel);
+                this.Text = PrireFen.Format(getRessourceString("Caption"), lDisplayName);
             }
         }
         
@@ -121,7 +121,7 @@ namespace PrireFen
         {
             foreach (DataGridViewRow lRow in dGVContacts.SelectedRows)
             {
-                AddAddress(lRow.Cells[1].Value.ToString(), Convert.ToString(lRow.Tag) == "2");
+                AddAddress(lRow.Cells[ColViewName.Index].Value.ToString(), Convert.ToString(lRow.Tag) == "2");
             }
         }
         
@@ -130,7 +130,7 @@ namespace PrireFen
             if ((e.RowIndex < 0) || (e.RowIndex >= dGVContacts.RowCount))
                 return;
 
-            AddAddress(dGVContacts.Rows[e.RowIndex].Cells[1].Value.ToString(), Convert.ToString(dGVContacts.Rows[e.RowIndex].Tag) == "2");
+            AddAddress(dGVContacts.Rows[e.RowIndex].Cells[ColViewName.Index].Value.ToString(), Convert.ToString(dGVContacts.Rows[e.RowIndex].Tag) == "2");
         }
 
         void buOk_Click(object sender, EventArgs e)
@@ -243,7 +243,7 @@ namespace PrireFen
                         break;
 
                     case Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olOutlookDistributionListAddressEntry:
-                        lName = Convert.ToString(lEntry.Name);
+                        lName = lEntry.Name;
                         lViewName = lName;
                         lType = 2;
                         break;
@@ -256,7 +256,7 @@ namespace PrireFen
                             continue;
                         }
 
-                        lName = Convert.ToString(lDistList.Name);
+                        lName = lDistList.Name;
                         lViewName = lName;
                         lType = 2;
                         break;
@@ -292,7 +292,7 @@ namespace PrireFen
 
         void AddAddress(string aAdress, bool isGroup)
         {
-            char lPrefix = isGroup ? '\u202F' : '\uFEFF';
+            char lPrefix = isGroup ? MSISDNEditBox.GroupMark : MSISDNEditBox.ContactMark;
             fMSISDNEditBox.appendEntry(lPrefix + aAdress, false);
         }
         
@@ -331,9 +331,9 @@ namespace PrireFen
             buSearch.Text = getRessourceString("BuSearchCaption");
             laAddressBook.Text = getRessourceString("LaAddressBook");
             
-            dGVContacts.Columns[0].HeaderText = getRessourceString("DataGridHeader_Name");
-            dGVContacts.Columns[1].HeaderText = getRessourceString("DataGridHeader_ViewName");
-            dGVContacts.Columns[2].HeaderText = getRessourceString("DataGridHeader_MSISDN");
+            ColName.HeaderText = getRessourceString("DataGridHeader_Name");
+            ColViewName.HeaderText = getRessourceString("DataGridHeader_ViewName");
+            ColMobileNumber.HeaderText = getRessourceString("DataGridHeader_MSISDN");
             
             buAddContact.Text = getRessourceString("BuAddContactCaption");
             

@@ -86,7 +86,7 @@ namespace PrireFen
         /// Error icon for the settings password; tbSettingPass_TextChanged toggles it and
         /// BuSaveSetup_Click checks it before leaving the advanced panel.
         /// </summary>
-        private System.Windows.Forms.PictureBox tbSettingPassError;
+        private System.Windows.Forms.PictureBox pBSettingPassError;
         private System.Windows.Forms.Label laVersionInfo;
         private System.Windows.Forms.ComboBox cbUILanguage;
         private System.Windows.Forms.Label laUILanguage;
@@ -162,7 +162,7 @@ namespace PrireFen
             this.BuExecLicenceRequest = new System.Windows.Forms.Button();
             this.laLicenceKey = new System.Windows.Forms.Label();
             this.laLicenceInfo = new System.Windows.Forms.Label();
-            this.tbSettingPassError = new System.Windows.Forms.PictureBox();
+            this.pBSettingPassError = new System.Windows.Forms.PictureBox();
             this.pBUserContcatMaxMessageCountError = new System.Windows.Forms.PictureBox();
             this.cbEnablePrepaidInfo = new System.Windows.Forms.CheckBox();
             this.tbUserConcatMaxMessageCount = new System.Windows.Forms.TextBox();
@@ -186,7 +186,7 @@ namespace PrireFen
             ((System.ComponentModel.ISupportInitialize)(this.pBUserIDError)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBSignUpLogo)).BeginInit();
             this.PaAdvancedSettings.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.tbSettingPassError)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pBSettingPassError)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserContcatMaxMessageCountError)).BeginInit();
             this.SuspendLayout();
             //
@@ -474,7 +474,7 @@ namespace PrireFen
             this.llaSignUpLink.TabStop = true;
             this.llaSignUpLink.Text = "SMS Gateway Service";
             this.llaSignUpLink.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.llaSignUpLink.Click += new System.EventHandler(this.linkLabelMP_Click);
+            this.llaSignUpLink.Click += new System.EventHandler(this.llaSignUpLink_Click);
             //
             // laSignUpDescription
             //
@@ -495,7 +495,7 @@ namespace PrireFen
             this.pBSignUpLogo.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.pBSignUpLogo.TabIndex = 23;
             this.pBSignUpLogo.TabStop = false;
-            this.pBSignUpLogo.Click += new System.EventHandler(this.linkLabelMP_Click);
+            this.pBSignUpLogo.Click += new System.EventHandler(this.llaSignUpLink_Click);
             //
             // laSignUpHeader
             //
@@ -602,7 +602,7 @@ namespace PrireFen
             this.PaAdvancedSettings.Controls.Add(this.BuExecLicenceRequest);
             this.PaAdvancedSettings.Controls.Add(this.laLicenceKey);
             this.PaAdvancedSettings.Controls.Add(this.laLicenceInfo);
-            this.PaAdvancedSettings.Controls.Add(this.tbSettingPassError);
+            this.PaAdvancedSettings.Controls.Add(this.pBSettingPassError);
             this.PaAdvancedSettings.Controls.Add(this.pBUserContcatMaxMessageCountError);
             this.PaAdvancedSettings.Controls.Add(this.cbEnablePrepaidInfo);
             this.PaAdvancedSettings.Controls.Add(this.tbUserConcatMaxMessageCount);
@@ -653,15 +653,15 @@ namespace PrireFen
             this.laLicenceInfo.TabIndex = 38;
             this.laLicenceInfo.Text = "Lizenzinformationen";
             //
-            // tbSettingPassError
+            // pBSettingPassError
             //
-            this.tbSettingPassError.Image = ((System.Drawing.Image)(resources.GetObject("tbSettingPassError.Image")));
-            this.tbSettingPassError.Location = new System.Drawing.Point(411, 61);
-            this.tbSettingPassError.Name = "tbSettingPassError";
-            this.tbSettingPassError.Size = new System.Drawing.Size(20, 20);
-            this.tbSettingPassError.TabIndex = 34;
-            this.tbSettingPassError.TabStop = false;
-            this.tbSettingPassError.Visible = false;
+            this.pBSettingPassError.Image = ((System.Drawing.Image)(resources.GetObject("pBSettingPassError.Image")));
+            this.pBSettingPassError.Location = new System.Drawing.Point(411, 61);
+            this.pBSettingPassError.Name = "pBSettingPassError";
+            this.pBSettingPassError.Size = new System.Drawing.Size(20, 20);
+            this.pBSettingPassError.TabIndex = 34;
+            this.pBSettingPassError.TabStop = false;
+            this.pBSettingPassError.Visible = false;
             //
             // pBUserContcatMaxMessageCountError
             //
@@ -842,7 +842,7 @@ namespace PrireFen
             ((System.ComponentModel.ISupportInitialize)(this.pBSignUpLogo)).EndInit();
             this.PaAdvancedSettings.ResumeLayout(false);
             this.PaAdvancedSettings.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.tbSettingPassError)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.pBSettingPassError)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.pBUserContcatMaxMessageCountError)).EndInit();
             this.ResumeLayout(false);
         }

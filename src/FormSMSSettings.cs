@@ -88,13 +88,7 @@ namespace PrireFen
             fFormCultureName = Globals.PrireFen.getCurrentCulture().Name;
 
             // Unterstützte Sprachen in Kombibox ausgeben
-            IEnumerable<CultureInfo> supported = Globals.PrireFen.getSupportedCultures();
-            // Only the BindingSource's DataSource is handed to the combo box, so the box is bound
-            // directly to the culture list.
-            BindingSource bs = new BindingSource();
-            bs.DataSource = supported;
-
-            cbUILanguage.DataSource = bs.DataSource;
+            cbUILanguage.DataSource = Globals.PrireFen.getSupportedCultures();
             // The list shows NativeName while SelectedValue returns the culture Name (e.g.
             // "de-DE"), which is what setCurrentCulture and Locale take.
             cbUILanguage.DisplayMember = "NativeName";
@@ -405,9 +399,9 @@ namespace PrireFen
             {
                 // Leaving the advanced panel is refused while an advanced field shows an error;
                 // its tooltip text is shown instead.
-                if (tbSettingPassError.Visible)
+                if (pBSettingPassError.Visible)
                 {
-                    FormMessageBox.Show(fErrorToolTip.GetToolTip(tbSettingPassError), getRessourceString("MsgHeader_ErrorInput"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, false, false);
+                    FormMessageBox.Show(fErrorToolTip.GetToolTip(pBSettingPassError), getRessourceString("MsgHeader_ErrorInput"), MessageBoxButtons.OK, MessageBoxIcon.Exclamation, false, false);
                     return;
                 }
 
@@ -487,12 +481,12 @@ namespace PrireFen
             System.Diagnostics.Process.Start( @"https://portal.smsgateway.example/topup/?u=" + Globals.PrireFen.UserID );
         }
 
-        private void linkLabelMP_Click(object sender, EventArgs e)
+        private void llaSignUpLink_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start("https://portal.smsgateway.example/login");
         }
 
-        private void linkLabelMP_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void llaSignUpLink_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
 
         }
@@ -658,18 +652,18 @@ namespace PrireFen
             // any text, including empty, is accepted.
             if (cbUseSettingPass.Checked && (tbSettingPass.Text == ""))
             {
-                if (tbSettingPassError.Visible != true)
+                if (pBSettingPassError.Visible != true)
                 {
-                    tbSettingPassError.Visible = true;
+                    pBSettingPassError.Visible = true;
                 }
 
-                fErrorToolTip.SetToolTip(tbSettingPassError, getRessourceString("Msg_SetupProtectionPasswortEmpty"));
+                fErrorToolTip.SetToolTip(pBSettingPassError, getRessourceString("Msg_SetupProtectionPasswortEmpty"));
             }
             else
             {
-                if (tbSettingPassError.Visible != false)
+                if (pBSettingPassError.Visible != false)
                 {
-                    tbSettingPassError.Visible = false;
+                    pBSettingPassError.Visible = false;
                 }
             }
         }
