@@ -70,7 +70,7 @@ namespace PrireFen
             this.laPromptMessage.Text = PrireFen.Format(getRessourceString("PromptMessage"), fProxyURI == null ? "<unknown proxy>" : fProxyURI.Authority, fCallURI.AbsoluteUri); // "Der Proxy \"{0}\" verlangt einen Benutzernamen und ein Passwort. Aufruf der SMS-Addin-API : \"{1}\"" with params;
             // The warning stays hidden, as InitializeComponent leaves it, unless the proxy is
             // unknown or its scheme is "http"; an "https" proxy shows no warning.
-            this.laEncryptionWarning.Visible = (fProxyURI == null) || (fProxyURI.Scheme == "http");
+            this.laEncryptionWarning.Visible = (fProxyURI == null) || (fProxyURI.Scheme == Uri.UriSchemeHttp);
             this.laEncryptionWarning.Text = getRessourceString("SecurityWarning"); // ACHTUNG: Diese Daten werden unverschlüsselt an den Proxyserver gesendet.
             this.laProxyUser.Text = getRessourceString("LabelUser"); // Nutzername
             this.laProxyPass.Text = getRessourceString("LabelPass"); // Passwort

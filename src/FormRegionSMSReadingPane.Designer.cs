@@ -177,8 +177,8 @@ namespace PrireFen
         private void onMSISDNLabelTextChanged(object sender, System.EventArgs e)
         {
             System.Windows.Forms.RichTextBox editBox = sender as System.Windows.Forms.RichTextBox;
-            int newHeight = System.Math.Max(editBox.MinimumSize.Height, System.Math.Min(editBox.MinimumSize.Height * 4, ((editBox.GetLineFromCharIndex(editBox.Text.Length) + 1) * editBox.Font.Height) + 8)) - editBox.Height;
-            editBox.Height = editBox.Height + newHeight;
+            int heightDelta = System.Math.Max(editBox.MinimumSize.Height, System.Math.Min(editBox.MinimumSize.Height * 4, ((editBox.GetLineFromCharIndex(editBox.Text.Length) + 1) * editBox.Font.Height) + 8)) - editBox.Height;
+            editBox.Height = editBox.Height + heightDelta;
         }
 
         private void toggleDLRInfo()
@@ -219,7 +219,7 @@ namespace PrireFen
             if (this.OutlookItem is Microsoft.Office.Interop.Outlook.MailItem)
             {
                 Microsoft.Office.Interop.Outlook.MailItem item = this.OutlookItem as Microsoft.Office.Interop.Outlook.MailItem;
-                bool transmitDLR = true;
+                bool replyVisible = true;
                 if (item.Sender == null)
                     fFromMSISDNEditBox.Text = "";
                 else
@@ -235,13 +235,13 @@ namespace PrireFen
                 rtbSMSMessage.Text = item.Body;
                 if (item.UserProperties["SMSHandleDLRRequest"] != null)
                 {
-                    transmitDLR = false;
+                    replyVisible = false;
                     dgvDLRList.Rows.Clear();
                     object[] aRowValues;
                     for (int i = 0; i < System.Convert.ToInt32(item.UserProperties["SMSCount"].Value); i++)
                     {
-                        string iCount = System.Convert.ToString(i);
-                        string msisdn = PrireFen.readUserPropertyDef(item, "SMSMSISDN" + iCount, "");
+                        string indexStr = System.Convert.ToString(i);
+                        string msisdn = PrireFen.readUserPropertyDef(item, "SMSMSISDN" + indexStr, "");
                         System.Drawing.Image resIcon;
                         string message = "";
                         if (System.DateTime.Now < item.UserProperties["SMSSendDate"].Value)
@@ -250,21 +250,21 @@ namespace PrireFen
                         }
                         else
                         {
-                            DLRStates state = (DLRStates)PrireFen.readUserPropertyDef(item, "SMSDLRState" + iCount, 0);
-                            string datestate = PrireFen.readUserPropertyDef(item, "SMSDLRDate" + iCount, PrireFen.readUserPropertyDef(item, "SMSSendDate", ""));
+                            DLRStates state = (DLRStates)PrireFen.readUserPropertyDef(item, "SMSDLRState" + indexStr, 0);
+                            string datestate = PrireFen.readUserPropertyDef(item, "SMSDLRDate" + indexStr, PrireFen.readUserPropertyDef(item, "SMSSendDate", ""));
                             switch (state)
                             {
                                 case DLRStates.dlrDelayed:
                                     resIcon = Properties.Resources.DLRDelayed16;
-                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRDelayed"), datestate, PrireFen.readUserPropertyDef(item, "SMSDLRStateRCStr" + iCount, ""));
+                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRDelayed"), datestate, PrireFen.readUserPropertyDef(item, "SMSDLRStateRCStr" + indexStr, ""));
                                     break;
                                 case DLRStates.dlrFailed:
                                     resIcon = Properties.Resources.DLRFailed16;
-                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRFailed"), datestate, PrireFen.readUserPropertyDef(item, "SMSDLRStateRCStr" + iCount, ""));
+                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRFailed"), datestate, PrireFen.readUserPropertyDef(item, "SMSDLRStateRCStr" + indexStr, ""));
                                     break;
                                 case DLRStates.dlrRejected:
                                     resIcon = Properties.Resources.DLRFailed16;
-                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRRejected"), datestate, PrireFen.readUserPropertyDef(item, "SMSDLRStateRCStr" + iCount, ""));
+                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRRejected"), datestate, PrireFen.readUserPropertyDef(item, "SMSDLRStateRCStr" + indexStr, ""));
                                     break;
                                 case DLRStates.dlrSuccess:
                                     resIcon = Properties.Resources.DLROK16;
@@ -283,7 +283,7 @@ namespace PrireFen
                                     message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRUnknown"), datestate);
                                     break;
                                 case DLRStates.dlrError:
-                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRError"), datestate, PrireFen.readUserPropertyDef(item, "SMSSendError" + iCount, "unknown error"));
+                                    message = PrireFen.Format(getRessourceString("DeliveryInfo_DLRError"), datestate, PrireFen.readUserPropertyDef(item, "SMSSendError" + indexStr, "unknown error"));
                                     resIcon = Properties.Resources.DLRFailed16;
                                     break;
                                 default:
@@ -291,10 +291,10 @@ namespace PrireFen
                                     break;
                             }
                         }
-                        aRowValues = new object[] { resIcon, msisdn, PrireFen.readUserPropertyDef(item, "SMSDisplayName" + iCount, msisdn), PrireFen.readUserPropertyDef(item, "SMSSendDate", ""), message };
+                        aRowValues = new object[] { resIcon, msisdn, PrireFen.readUserPropertyDef(item, "SMSDisplayName" + indexStr, msisdn), PrireFen.readUserPropertyDef(item, "SMSSendDate", ""), message };
                         dgvDLRList.Rows.Add(aRowValues);
                     }
-                    tbActionReply.Visible = transmitDLR;
+                    tbActionReply.Visible = replyVisible;
                     paDLRInfo.Visible = true;
                     splitDLRInfo.Visible = true;
                     toggleDLRInfo();
@@ -309,12 +309,12 @@ namespace PrireFen
             return true;
         }
 
-        private System.Drawing.Image getMSOImage(string idMso, int Width, int Height)
+        private System.Drawing.Image getMSOImage(string idMso, int aWidth, int aHeight)
         {
             System.Drawing.Image image = null;
             try
             {
-                stdole.IPictureDisp disp = Globals.PrireFen.Application.ActiveInspector().CommandBars.GetImageMso(idMso, Width, Height);
+                stdole.IPictureDisp disp = Globals.PrireFen.Application.ActiveInspector().CommandBars.GetImageMso(idMso, aWidth, aHeight);
                 if ((disp != null) && (disp.Type == 1))
                 {
                     System.IntPtr ptr = new System.IntPtr(disp.hPal);
@@ -342,10 +342,10 @@ namespace PrireFen
             laSendDateLabel.Text = getRessourceString("LaSendDate");
             laSendToLabel.Text = getRessourceString("LaSendTo");
             laDLRInfoCaption.Text = getRessourceString("HDRDLRSection");
-            dgvDLRList.Columns[1].HeaderText = getRessourceString("DataGridHeader_MSISDN");
-            dgvDLRList.Columns[2].HeaderText = getRessourceString("DataGridHeader_ContactName");
-            dgvDLRList.Columns[3].HeaderText = getRessourceString("DataGridHeader_SendDate");
-            dgvDLRList.Columns[4].HeaderText = getRessourceString("DataGridHeader_DLRState");
+            colMSISDN.HeaderText = getRessourceString("DataGridHeader_MSISDN");
+            colContact.HeaderText = getRessourceString("DataGridHeader_ContactName");
+            colSendDate.HeaderText = getRessourceString("DataGridHeader_SendDate");
+            colDeliverDescription.HeaderText = getRessourceString("DataGridHeader_DLRState");
             return true;
         }
 

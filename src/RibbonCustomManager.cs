@@ -201,7 +201,7 @@ namespace PrireFen
                 return;
             if (Clipboard.ContainsText())
             {
-                Globals.FormRegions[Globals.PrireFen.Application.ActiveInspector()].frmSMSComposer.Paste(Clipboard.GetText(TextDataFormat.Text).ToString());
+                Globals.FormRegions[Globals.PrireFen.Application.ActiveInspector()].frmSMSComposer.Paste(Clipboard.GetText(TextDataFormat.Text));
                 this.Invalidate();
             }
         }
@@ -282,11 +282,11 @@ namespace PrireFen
                     return;
                 }
             }
-            DialogResult tmpdres = tmpFrmSettings.ShowDialog();
+            DialogResult tmpSettingsResult = tmpFrmSettings.ShowDialog();
             tmpFrmSettings.Dispose();           
 
             this.Invalidate();
-            if (tmpdres == DialogResult.OK && control.Id == "BuOpenSMSComposer")
+            if (tmpSettingsResult == DialogResult.OK && control.Id == "BuOpenSMSComposer")
                 this.BuOpenSMSComposer_Click(control);
         }
         #endregion
